@@ -1785,7 +1785,7 @@ namespace NinjaTrader.Indicator
                 while (GetHandleRegistry.Count > 0)
                 {
                     using (NamedPipeServerStream pipeServer =
-                        new NamedPipeServerStream("Ch_Ret", PipeDirection.In, 3, PipeTransmissionMode.Message))
+                        new NamedPipeServerStream("Ch_Ret", PipeDirection.In, 3, PipeTransmissionMode.Byte))
                     {
                         String s = "";
                         try

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using NinjaTrader.Indicator.Nt7BridgeHead;
+using static NinjaTrader.Indicator.Nt7BridgeHead;
 namespace NinjaTrader.Indicator
 {
 	/// <summary>

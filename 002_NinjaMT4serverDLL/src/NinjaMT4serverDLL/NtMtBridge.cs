@@ -62,7 +62,7 @@ namespace NinjaMT4serverDLL
             // Up to three server instances may share one channel name, so concurrent reads on the
             // same channel are allowed.
             using (var server = new NamedPipeServerStream("NinjaMT4pipe" + channel, PipeDirection.In, 3,
-                PipeTransmissionMode.Message))
+                PipeTransmissionMode.Byte))
             {
                 // waits for the pipe to connect
                 server.WaitForConnection();

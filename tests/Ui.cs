@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using NinjaTrader.Cbi;
+using NinjaTrader.Indicator;
+using NinjaTraderChart;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Nt7Bridge.Tests
+{
+    /// <summary>
+    /// One UI thread with a message loop for every test, as the chart's; the indicator's user
+    /// folder is a fresh temporary one, set before the indicator reads it.
+    /// </summary>
+    static class Ui
+    {
+        static Control invoker;
+
+        static Ui()
+        {
+            Core.UserDataDir = Path.Combine(Path.GetTempPath(), "nt7bridge-tests-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            ManualResetEvent ready = new ManualResetEvent(false);
+            Control created = null;
+            Thread thread = new Thread(() =>
+            {
+                created = new Control();
+                IntPtr handle = created.Handle;
+                ready.Set();
+                Application.Run();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            ready.WaitOne();
+            invoker = created;
+        }
+
+        public static string UserDataDir
+        {
+            get { return Core.UserDataDir; }
+        }
+
+        /// <summary>
+        /// Runs the action on the UI thread and rethrows what it throws.
+        /// </summary>
+        public static void Run(Action action)
+        {
+            Exception error = null;
+            invoker.Invoke((Action)(() =>
+            {
+                try { action(); }
+                catch (Exception e) { error = e; }
+            }));
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        /// <summary>
+        /// On the UI thread: opens a chart of the instrument with the indicator on it, as the chart
+        /// stand-in's start does.
+        /// </summary>
+        public static ChartForm OpenChart(string instrument, double tickSize, params double[] history)
+        {
+            ChartForm chart = new ChartForm(new Instrument(instrument, tickSize), new Nt7BridgeHead(), new List<double>(history));
+            chart.Show();
+            return chart;
+        }
+
+        /// <summary>
+        /// On the UI thread: handles its messages until the condition holds or the time is up.
+        /// </summary>
+        public static bool Until(Func<bool> condition, int milliseconds = 5000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (!condition())
+            {
+                if (DateTime.Now > end)
+                    return false;
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return true;
+        }
+    }
+}
