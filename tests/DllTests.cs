@@ -20,18 +20,9 @@ namespace Nt7Bridge.Tests
                 Assert.False(NtMtBridge.mBox("Title", "Text", 1, 0));
 
                 // the user presses Retry before the timeout
-                Timer press = new Timer { Interval = 200 };
-                press.Tick += (sender, e) =>
-                {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Retry?");
-                    if (box == null)
-                        return;
-                    press.Stop();
-                    box.Controls.OfType<Button>().Single(b => b.Text == "Retry").PerformClick();
-                };
-                press.Start();
+                Func<bool> pressed = Ui.CloseBoxWhenShown("Retry?", box => box.Controls.OfType<Button>().Single(b => b.Text == "Retry").PerformClick());
                 Assert.True(NtMtBridge.mBox("Retry?", "Text", 30, 2));
-                press.Dispose();
+                Assert.True(pressed());
             });
         }
     }

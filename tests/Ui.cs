@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -23,7 +24,10 @@ namespace Nt7Bridge.Tests
 
         static Ui()
         {
+            // NT7 runs in its bin folder, where the version table lies.
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             Core.UserDataDir = Path.Combine(Path.GetTempPath(), "nt7bridge-tests-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(Core.UserDataDir + "templates/Indicator/Nt7BridgeHead/");
             ManualResetEvent ready = new ManualResetEvent(false);
             Control created = null;
             Thread thread = new Thread(() =>
@@ -69,6 +73,37 @@ namespace Nt7Bridge.Tests
             ChartForm chart = new ChartForm(new Instrument(instrument, tickSize), new Nt7BridgeHead(), new List<double>(history));
             chart.Show();
             return chart;
+        }
+
+        /// <summary>
+        /// On the UI thread: the user closes the first box with this caption that opens; the
+        /// function tells whether one did.
+        /// </summary>
+        public static Func<bool> CloseBoxWhenShown(string caption, Action<Form> close = null)
+        {
+            bool seen = false;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == caption);
+                if (box == null)
+                    return;
+                timer.Dispose();
+                seen = true;
+                (close ?? (f => f.Close()))(box);
+            };
+            timer.Start();
+            return () => seen;
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        public static void Click(Control parent, string name)
+        {
+            Find<Button>(parent, name).PerformClick();
         }
 
         /// <summary>

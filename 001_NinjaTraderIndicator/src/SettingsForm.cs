@@ -676,7 +676,7 @@ namespace NinjaTrader.Indicator
 			this.a_InstrumentsList.HeaderStyle = ColumnHeaderStyle.Nonclickable;
 			this.a_InstrumentsList.Location = new Point(17, 19);
 			this.a_InstrumentsList.MultiSelect = false;
-			this.a_InstrumentsList.Name = "a_InstrumentsList";
+			this.a_InstrumentsList.Name = "MasterInstrumentsListView";
 			this.a_InstrumentsList.Size = new Size(636, 157);
 			this.a_InstrumentsList.TabIndex = 0;
 			this.toolTip1.SetToolTip(this.a_InstrumentsList, "Configured instruments");
@@ -863,14 +863,14 @@ namespace NinjaTrader.Indicator
 			// 
 			this.cbMode.FormattingEnabled = true;
 			this.cbMode.Items.AddRange(new object[] {
-				"Mode 1",
-				"Mode 2",
-				"Mode 3"});
+				"Shift",
+				"Control",
+				"Alt"});
 			this.cbMode.Location = new Point(149, 17);
-			this.cbMode.Name = "cbMode";
+			this.cbMode.Name = "controlKeyCombo";
 			this.cbMode.Size = new Size(55, 21);
 			this.cbMode.TabIndex = 26;
-			this.cbMode.Text = "Mode 2";
+			this.cbMode.Text = "Control";
 			this.toolTip1.SetToolTip(this.cbMode, "Mode");
 			// 
 			// groupBoxInstruments
@@ -1018,7 +1018,7 @@ namespace NinjaTrader.Indicator
 			// 
 			this.btnColorExtraBH.FlatStyle = FlatStyle.Flat;
 			this.btnColorExtraBH.Location = new Point(136, 110);
-			this.btnColorExtraBH.Name = "btnColorExtraBH";
+			this.btnColorExtraBH.Name = "LOSS_COLOR";
 			this.btnColorExtraBH.Size = new Size(25, 10);
 			this.btnColorExtraBH.TabIndex = 24;
 			this.btnColorExtraBH.UseVisualStyleBackColor = true;
@@ -1058,7 +1058,7 @@ namespace NinjaTrader.Indicator
 			// 
 			this.btnColorExtra1.FlatStyle = FlatStyle.Flat;
 			this.btnColorExtra1.Location = new Point(102, 110);
-			this.btnColorExtra1.Name = "btnColorExtra1";
+			this.btnColorExtra1.Name = "PROFIT_COLOR";
 			this.btnColorExtra1.Size = new Size(25, 10);
 			this.btnColorExtra1.TabIndex = 23;
 			this.btnColorExtra1.UseVisualStyleBackColor = true;
@@ -1078,7 +1078,7 @@ namespace NinjaTrader.Indicator
 			// 
 			this.btnColorSBBH.FlatStyle = FlatStyle.Flat;
 			this.btnColorSBBH.Location = new Point(200, 32);
-			this.btnColorSBBH.Name = "btnColorSBBH";
+			this.btnColorSBBH.Name = "SELL_COLOR";
 			this.btnColorSBBH.Size = new Size(25, 10);
 			this.btnColorSBBH.TabIndex = 17;
 			this.btnColorSBBH.UseVisualStyleBackColor = true;
@@ -1098,7 +1098,7 @@ namespace NinjaTrader.Indicator
 			// 
 			this.btnColorFBBH.FlatStyle = FlatStyle.Flat;
 			this.btnColorFBBH.Location = new Point(102, 71);
-			this.btnColorFBBH.Name = "btnColorFBBH";
+			this.btnColorFBBH.Name = "FBUY_COLOR";
 			this.btnColorFBBH.Size = new Size(25, 10);
 			this.btnColorFBBH.TabIndex = 20;
 			this.btnColorFBBH.UseVisualStyleBackColor = true;
@@ -1108,7 +1108,7 @@ namespace NinjaTrader.Indicator
 			// 
 			this.btnColorTB1.FlatStyle = FlatStyle.Flat;
 			this.btnColorTB1.Location = new Point(136, 32);
-			this.btnColorTB1.Name = "btnColorTB1";
+			this.btnColorTB1.Name = "NEUTRAL_COLOR";
 			this.btnColorTB1.Size = new Size(25, 10);
 			this.btnColorTB1.TabIndex = 15;
 			this.btnColorTB1.UseVisualStyleBackColor = true;
@@ -1128,7 +1128,7 @@ namespace NinjaTrader.Indicator
 			// 
 			this.btnColorTBBH.FlatStyle = FlatStyle.Flat;
 			this.btnColorTBBH.Location = new Point(230, 32);
-			this.btnColorTBBH.Name = "btnColorTBBH";
+			this.btnColorTBBH.Name = "WHITE_COLOR";
 			this.btnColorTBBH.Size = new Size(25, 10);
 			this.btnColorTBBH.TabIndex = 18;
 			this.btnColorTBBH.UseVisualStyleBackColor = true;
@@ -1158,7 +1158,7 @@ namespace NinjaTrader.Indicator
 			// 
 			this.btnColorFBP1.FlatStyle = FlatStyle.Flat;
 			this.btnColorFBP1.Location = new Point(136, 71);
-			this.btnColorFBP1.Name = "btnColorFBP1";
+			this.btnColorFBP1.Name = "FSELL_COLOR";
 			this.btnColorFBP1.Size = new Size(25, 10);
 			this.btnColorFBP1.TabIndex = 21;
 			this.btnColorFBP1.UseVisualStyleBackColor = true;
@@ -1168,7 +1168,7 @@ namespace NinjaTrader.Indicator
 			// 
 			this.btnColorLineBH.FlatStyle = FlatStyle.Flat;
 			this.btnColorLineBH.Location = new Point(261, 32);
-			this.btnColorLineBH.Name = "btnColorLineBH";
+			this.btnColorLineBH.Name = "MARKET_COLOR";
 			this.btnColorLineBH.Size = new Size(25, 10);
 			this.btnColorLineBH.TabIndex = 19;
 			this.btnColorLineBH.UseVisualStyleBackColor = true;
@@ -1188,7 +1188,7 @@ namespace NinjaTrader.Indicator
 			// 
 			this.btnColorLine1.FlatStyle = FlatStyle.Flat;
 			this.btnColorLine1.Location = new Point(169, 32);
-			this.btnColorLine1.Name = "btnColorLine1";
+			this.btnColorLine1.Name = "BUY_COLOR";
 			this.btnColorLine1.Size = new Size(25, 10);
 			this.btnColorLine1.TabIndex = 16;
 			this.btnColorLine1.UseVisualStyleBackColor = true;
@@ -1198,7 +1198,7 @@ namespace NinjaTrader.Indicator
 			// 
 			this.btnColorFPBH.FlatStyle = FlatStyle.Flat;
 			this.btnColorFPBH.Location = new Point(169, 71);
-			this.btnColorFPBH.Name = "btnColorFPBH";
+			this.btnColorFPBH.Name = "MIXED_COLOR";
 			this.btnColorFPBH.Size = new Size(25, 10);
 			this.btnColorFPBH.TabIndex = 22;
 			this.btnColorFPBH.UseVisualStyleBackColor = true;
@@ -1228,7 +1228,7 @@ namespace NinjaTrader.Indicator
 			// 
 			this.btnColorSB1.FlatStyle = FlatStyle.Flat;
 			this.btnColorSB1.Location = new Point(102, 32);
-			this.btnColorSB1.Name = "btnColorSB1";
+			this.btnColorSB1.Name = "POSITION_COLOR";
 			this.btnColorSB1.Size = new Size(25, 10);
 			this.btnColorSB1.TabIndex = 14;
 			this.btnColorSB1.UseVisualStyleBackColor = false;
@@ -1249,7 +1249,7 @@ namespace NinjaTrader.Indicator
 			this.edMinutes.Location = new Point(149, 98);
 			this.edMinutes.Maximum = new decimal(1080);
 			this.edMinutes.Minimum = new decimal(1);
-			this.edMinutes.Name = "edMinutes";
+			this.edMinutes.Name = "modifyThresholdCombo";
 			this.edMinutes.Size = new Size(55, 20);
 			this.edMinutes.TabIndex = 54;
 			this.toolTip1.SetToolTip(this.edMinutes, "Minutes");
@@ -1262,7 +1262,7 @@ namespace NinjaTrader.Indicator
 				"On",
 				"Off"});
 			this.cbOption.Location = new Point(149, 71);
-			this.cbOption.Name = "cbOption";
+			this.cbOption.Name = "mouseButtonCombo";
 			this.cbOption.Size = new Size(55, 21);
 			this.cbOption.TabIndex = 53;
 			this.cbOption.Text = "On";
@@ -1322,7 +1322,7 @@ namespace NinjaTrader.Indicator
 				"Option 3",
 				"Option 4"});
 			this.cbOrderMode.Location = new Point(149, 44);
-			this.cbOrderMode.Name = "cbOrderMode";
+			this.cbOrderMode.Name = "MarketModes";
 			this.cbOrderMode.RightToLeft = RightToLeft.No;
 			this.cbOrderMode.Size = new Size(152, 21);
 			this.cbOrderMode.TabIndex = 55;
@@ -1439,7 +1439,7 @@ namespace NinjaTrader.Indicator
 			// 
 			this.chkOption2.AutoSize = true;
 			this.chkOption2.Location = new Point(6, 41);
-			this.chkOption2.Name = "chkOption2";
+			this.chkOption2.Name = "useChangeableStop";
 			this.chkOption2.Size = new Size(203, 17);
 			this.chkOption2.TabIndex = 0;
 			this.chkOption2.Text = "Option 2";
@@ -1718,7 +1718,7 @@ namespace NinjaTrader.Indicator
 			// 
 			this.chkOption1.AutoSize = true;
 			this.chkOption1.Location = new Point(6, 18);
-			this.chkOption1.Name = "chkOption1";
+			this.chkOption1.Name = "useMoneyManagement";
 			this.chkOption1.Size = new Size(165, 17);
 			this.chkOption1.TabIndex = 1;
 			this.chkOption1.Text = "Option 1";
