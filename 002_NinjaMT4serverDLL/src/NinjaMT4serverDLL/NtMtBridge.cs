@@ -19,13 +19,14 @@ namespace NinjaMT4serverDLL
         /// Returns "ok" on success, "Connection Error" if no server answers within one second, or
         /// the exception message if the write fails.
         /// </summary>
+        [DllExport("writePipe", CallingConvention = CallingConvention.StdCall)]
         public static string writePipe(string message)
         {
             // ".": Local PC
-            // message has format:  NT_to_MT::<combined datapoints>
-            using (NamedPipeClientStream pipeClient = new NamedPipeClientStream(".", "NinjaMT4FB", PipeDirection.Out))
+            // message has format:  symbol;state;size;pl;stop;take;time% for each record
+            using (NamedPipeClientStream pipeClient = new NamedPipeClientStream(".", "Ch_Ret", PipeDirection.Out))
             {
-                // Connect to the MQL Server
+                // Connect to the indicator's feedback receiver
                 // The connection must happen within the given timeout
                 try
                 {
@@ -38,7 +39,7 @@ namespace NinjaMT4serverDLL
                     return "Connection Error";
                 }
 
-                // Sends the message to the MT4 Server
+                // Sends the message to the indicator
                 try
                 {
                     using (StreamWriter sw = new StreamWriter(pipeClient))
@@ -57,11 +58,12 @@ namespace NinjaMT4serverDLL
             return "ok";
         }
 
+        [DllExport("readPipe", CallingConvention = CallingConvention.StdCall)]
         public static string readPipe(string channel)
         {
             // Up to three server instances may share one channel name, so concurrent reads on the
             // same channel are allowed.
-            using (var server = new NamedPipeServerStream("NinjaMT4pipe" + channel, PipeDirection.In, 3,
+            using (var server = new NamedPipeServerStream("Channel_" + channel, PipeDirection.In, 3,
                 PipeTransmissionMode.Byte))
             {
                 // waits for the pipe to connect
@@ -100,6 +102,7 @@ namespace NinjaMT4serverDLL
          * version 1: warning - exclamation icon
          * version 2: retry cancel - question mark icon
          */
+        [DllExport("mBox", CallingConvention = CallingConvention.StdCall)]
         public static bool mBox(string title, string text, uint timeout, int version)
         {
             // converts the timeout from seconds into milliseconds
