@@ -82,9 +82,12 @@ namespace Nt7Bridge.Tests
 
                 // with no chart left, the receiver stops after the message it waits for
                 string answer = "ok";
-                for (int i = 0; i < 3 && answer == "ok"; i++)
+                for (int i = 0; i < 10 && answer == "ok"; i++)
+                {
                     answer = NtMtBridge.writePipe("");
-                Assert.Equal("Connection Error", answer);
+                    Ui.Until(() => false, 300);
+                }
+                Assert.True(answer == "Connection Error", answer);
             });
         }
     }

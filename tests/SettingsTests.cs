@@ -11,7 +11,7 @@ namespace Nt7Bridge.Tests
 {
     public class SettingsTests
     {
-        static SettingsForm Open()
+        internal static SettingsForm Open()
         {
             SettingsForm form = new SettingsForm("", false);
             form.Show();
@@ -73,7 +73,7 @@ namespace Nt7Bridge.Tests
             });
         }
 
-        static void SetOptions(SettingsForm form, Color sell, string key, int threshold, int mouse, int market, bool money, bool stops)
+        internal static void SetOptions(SettingsForm form, Color sell, string key, int threshold, int mouse, int market, bool money, bool stops)
         {
             Ui.Find<TabControl>(form, "tabControl1").SelectedIndex = 1;
             Ui.Find<Button>(form, "SELL_COLOR").BackColor = sell;

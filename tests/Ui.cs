@@ -2,11 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using NinjaTrader.Cbi;
+using NinjaMT4serverDLL;
 using NinjaTrader.Indicator;
+using static NinjaTrader.Indicator.Nt7BridgeHead;
 using NinjaTraderChart;
 using Xunit;
 
@@ -71,7 +75,10 @@ namespace Nt7Bridge.Tests
         public static ChartForm OpenChart(string instrument, double tickSize, params double[] history)
         {
             ChartForm chart = new ChartForm(new Instrument(instrument, tickSize), new Nt7BridgeHead(), new List<double>(history));
+            bool painted = false;
+            chart.ChartControl.ChartPanel.Paint += (sender, e) => painted = true;
             chart.Show();
+            Until(() => painted);
             return chart;
         }
 
@@ -99,6 +106,31 @@ namespace Nt7Bridge.Tests
         public static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>
+        /// A mouse button pressed (or released) on the control, as the window system reports it.
+        /// </summary>
+        public static void Mouse(Control target, MouseButtons button, int clicks, int y, bool up = false, int x = 100)
+        {
+            typeof(Control).GetMethod(up ? "OnMouseUp" : "OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(target, new object[] { new MouseEventArgs(button, clicks, x, y, 0) });
+        }
+
+        /// <summary>
+        /// The next order message on the channel, as the MT4 side reads it.
+        /// </summary>
+        public static Task<string> Read(string channel)
+        {
+            return Task.Run(() => NtMtBridge.readPipe(channel));
+        }
+
+        /// <summary>
+        /// On the UI thread: the instrument's row in the instrument list, as Save Symbol makes it.
+        /// </summary>
+        public static void Configure(string instrument, string symbol, string channel, string stop, params string[] sizes)
+        {
+            NTBCore.GetInstrumentList[instrument] = new InstrumentObj(new List<string> { symbol, channel, stop, "0" }.Concat(sizes).ToList());
         }
 
         public static void Click(Control parent, string name)

@@ -333,7 +333,7 @@ namespace NinjaTrader.Indicator
                             case "S":
                                 color = NTBCore.ColorList["SELL_COLOR"];
                                 break;
-                            default:
+                            case "B":
                                 color = NTBCore.ColorList["BUY_COLOR"];
                                 break;
                         }

@@ -47,6 +47,11 @@ namespace NinjaTraderChart
             get { return chartControl; }
         }
 
+        internal Indicator Indicator
+        {
+            get { return indicator; }
+        }
+
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
