@@ -237,7 +237,7 @@ namespace Nt7Bridge.Tests
                 ChartForm chart = Start("47", "Shift");
                 try
                 {
-                    chart.Input("4500");
+                    // the first real-time tick crosses from the last historical close
                     NTBCore.TryRegOrder("ES 12-26", new OrderObj(4501, "BUY", 1));
                     NTBCore.TryRegOrder("ES 12-26", new OrderObj(4499, "SELL", 1));
                     Task<string> read = Ui.Read("47");

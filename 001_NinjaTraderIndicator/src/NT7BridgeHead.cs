@@ -186,8 +186,8 @@ namespace NinjaTrader.Indicator
                     NTBCore.SetInstrumentPrice(inst, lastLevel);
                     NTBCore.Executor(inst, lastLevel, lastPrice);
                 }
-                lastPrice = Close[0];
             }
+            lastPrice = Close[0];
         }
 
         /// <summary>
