@@ -800,7 +800,7 @@ namespace NinjaTrader.Indicator
                         numericUpdown2.Size = new Size(51, 16);
                         numericUpdown2.UpDownAlign = LeftRightAlignment.Right;
                         numericUpdown2.Maximum = 1000000;
-                        numericUpdown2.Minimum = 1;
+                        numericUpdown2.Minimum = 0;
                         numericUpdown2.Value = Decimal.Parse(o.Stop);
                         Width += numericUpdown2.Width;
                         Left -= numericUpdown2.Width;
