@@ -15,7 +15,9 @@ namespace Nt7Bridge.Tests
         {
             Ui.Run(() =>
             {
+                new Nt7BridgeHead().Settings = true;
                 var chart = Ui.OpenChart("ES 12-26", 0.25, 4500);
+                Application.OpenForms.OfType<SettingsForm>().Single().Close();
                 Panel panel = chart.ChartControl.ChartPanel;
                 IntPtr handle = panel.Handle;
 
@@ -28,7 +30,9 @@ namespace Nt7Bridge.Tests
                 Assert.True(NTBCore.IsInstrumentMaster("ES 12-26", handle));
                 Assert.True(File.Exists(Ui.UserDataDir + "templates/Indicator/Nt7BridgeHead/configFile.dat"));
 
+                NTBCore.TryRegOrder("ES 12-26", new OrderObj(4501, "BUY", 1));
                 chart.Close();
+                Assert.Empty(NTBCore.GetOrderList.FindAllInstument("ES 12-26"));
                 Assert.Empty(panel.Controls.OfType<FlowLayoutPanel>());
                 Assert.False(NTBCore.GetHandleRegistry.ContainsKey(handle));
                 Assert.False(NTBCore.GetMasterList.ContainsKey("ES 12-26"));
