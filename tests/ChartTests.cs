@@ -42,7 +42,7 @@ namespace Nt7Bridge.Tests
             return Part<ModePanel>(chart).buttonList.Single(b => b.Name == mode);
         }
 
-        static string Wait(Task<string> read)
+        internal static string Wait(Task<string> read)
         {
             Assert.True(Ui.Until(() => read.IsCompleted, 15000));
             return read.Result;

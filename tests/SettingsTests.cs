@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using NinjaTrader.Indicator;
 using Xunit;
@@ -70,6 +71,29 @@ namespace Nt7Bridge.Tests
                 Assert.Equal(new[] { "ES", "3", "8", "0" }, new[] { es.Symbol, es.Channel, es.Stop, es.Slippage });
                 Assert.Equal(new List<double> { 1, 2 }, es.SizeList);
                 Assert.Equal(new List<double> { 1, 3 }, NTBCore.GetInstrumentData("NQ 12-26").SizeList);
+            });
+        }
+
+        [Fact]
+        public void InstrumentsTab_UpdateOrdersSendsSmallestTicks_RemoveDropsOrders_CancelKeepsSaved()
+        {
+            Ui.Run(() =>
+            {
+                Ui.Configure("ES 12-26", "ES", "31", "8", "-5", "3");
+                NTBCore.TryAddTickSize("ES 12-26", 0.25);
+                SettingsForm form = Open();
+                ListView list = Ui.Find<ListView>(form, "MasterInstrumentsListView");
+                list.FindItemWithText("ES 12-26").Selected = true;
+                Task<string> read = Ui.Read("31");
+                Ui.Click(form, "btnUpdateOrders");
+                Assert.Equal("ES;LIMITDOWN;D;3;8;0.25", ChartTests.Wait(read));
+
+                NTBCore.TryRegOrder("ES 12-26", new OrderObj(4501, "BUY", 1));
+                Ui.Click(form, "btnDestroySymbol");
+                Assert.Null(list.FindItemWithText("ES 12-26"));
+                Assert.Empty(NTBCore.GetOrderList.FindAllInstument("ES 12-26"));
+                Ui.Click(form, "btnCancel");
+                Assert.True(NTBCore.IsInstrumentListed("ES 12-26"));
             });
         }
 
