@@ -23,8 +23,17 @@ namespace Nt7Bridge.Tests
         {
             NTBCore.GetOrderList.RemoveAll();
             Ui.Configure("ES 12-26", "ES", channel, "8", "1", "2");
-            SettingsTests.SetOptions(SettingsTests.Open(), NTBCore.ColorList["SELL_COLOR"], key, 10, 0, market, false, stops);
+            Options(key, market, stops);
             return Ui.OpenChart("ES 12-26", 0.25, 4500);
+        }
+
+        /// <summary>
+        /// Saves the control key, market mode and changeable stops in the Settings form; the other
+        /// options keep their defaults.
+        /// </summary>
+        static void Options(string key, int market, bool stops = false)
+        {
+            SettingsTests.SetOptions(SettingsTests.Open(), NTBCore.ColorList["SELL_COLOR"], key, 10, 0, market, false, stops);
         }
 
         static Nt7BridgeHead Indicator(ChartForm chart)
@@ -304,14 +313,14 @@ namespace Nt7Bridge.Tests
                     Ui.Mouse(ModeButton(chart, "SELL"), MouseButtons.Left, 2, 5);
                     Assert.Equal("ES;SELL;D;1;8;0", Wait(read));
                     // mode 3 sends nothing; mode 1: a click with the control key
-                    SettingsTests.SetOptions(SettingsTests.Open(), NTBCore.ColorList["SELL_COLOR"], "None", 10, 0, 3, false, false);
+                    Options("None", 3);
                     read = Ui.Read("48");
                     Ui.Mouse(ModeButton(chart, "SELL"), MouseButtons.Left, 2, 5);
-                    SettingsTests.SetOptions(SettingsTests.Open(), NTBCore.ColorList["SELL_COLOR"], "None", 10, 0, 1, false, false);
+                    Options("None", 1);
                     Ui.Mouse(ModeButton(chart, "BUY"), MouseButtons.Left, 1, 5);
                     Assert.Equal("ES;BUY;D;1;8;0", Wait(read));
                     // mode 0: a double click with the control key
-                    SettingsTests.SetOptions(SettingsTests.Open(), NTBCore.ColorList["SELL_COLOR"], "None", 10, 0, 0, false, false);
+                    Options("None", 0);
                     read = Ui.Read("48");
                     Ui.Mouse(ModeButton(chart, "C"), MouseButtons.Left, 2, 5);
                     Assert.Equal("ES;CF;D;1;8;0", Wait(read));

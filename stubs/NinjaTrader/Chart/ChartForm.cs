@@ -105,9 +105,11 @@ namespace NinjaTraderChart
 
             int visible = Math.Min(closes.Count, Math.Max(1, (right - 20) / BarWidth));
             List<double> shown = closes.Skip(closes.Count - visible).ToList();
-            double pad = Math.Max((shown.Max() - shown.Min()) * 0.2, 10 * instrument.MasterInstrument.TickSize);
-            double min = shown.Min() - pad;
-            double max = shown.Max() + pad;
+            double low = shown.Min();
+            double high = shown.Max();
+            double pad = Math.Max((high - low) * 0.2, 10 * instrument.MasterInstrument.TickSize);
+            double min = low - pad;
+            double max = high + pad;
             Func<double, int> y = p => (int)((max - p) / (max - min) * bounds.Height + bounds.Top);
             Func<int, int> x = barsAgo => right - 20 - barsAgo * BarWidth;
 
