@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using NinjaMT4serverDLL;
+using NinjaTrader.Cbi;
 using NinjaTrader.Indicator;
 using NinjaTraderChart;
 using Xunit;
@@ -225,7 +226,13 @@ namespace Nt7Bridge.Tests
                     Assert.Equal("ES;BUY;D;1;12;0", Wait(read));
                     TextPanel text = Part<TextPanel>(chart);
                     Assert.True(Ui.Until(() => text.Text == "Sent BUY order, Sz: 1"));
-                    Assert.True(Ui.Until(() => text.Text == "", 6000));
+                    Assert.True(Ui.Until(() => text.Text == "" && text.Color == text.OrigColor, 6000));
+
+                    // a stored stop that is empty shows as 0
+                    NTBCore.GetInstrumentData("ES 12-26").Stop = "";
+                    NTBCore.RefreshSizes();
+                    Assert.Equal(0, Part<SizePanel>(chart).Controls.OfType<NumericUpDown>().Single().Value);
+                    text = Part<TextPanel>(chart);
 
                     typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
                         .Invoke(text.Controls.OfType<Label>().Last(), new object[] { EventArgs.Empty });
@@ -257,6 +264,19 @@ namespace Nt7Bridge.Tests
                 finally
                 {
                     chart.Close();
+                }
+
+                // with no bar before it, the first tick crosses nothing
+                ChartForm empty = Ui.OpenChart("ES 12-26", 0.25);
+                try
+                {
+                    NTBCore.TryRegOrder("ES 12-26", new OrderObj(4499, "SELL", 1));
+                    empty.Input("4500");
+                    Assert.Equal("1SELL@4499", Orders("ES 12-26"));
+                }
+                finally
+                {
+                    empty.Close();
                 }
             });
         }
@@ -329,6 +349,19 @@ namespace Nt7Bridge.Tests
                 {
                     chart.Close();
                 }
+
+                // close all on an instrument not configured has nowhere to send
+                Options("None", 2);
+                ChartForm other = Ui.OpenChart("YM 12-26", 1, 48000);
+                try
+                {
+                    Ui.Mouse(ModeButton(other, "C"), MouseButtons.Left, 1, 5);
+                    Part<ModePanel>(other).Controls.OfType<Button>().Single(b => !(b is CustomButton) && b.Text == "").PerformClick();
+                }
+                finally
+                {
+                    other.Close();
+                }
             });
         }
 
@@ -341,8 +374,10 @@ namespace Nt7Bridge.Tests
                 try
                 {
                     chart.Input("4500");
+                    bool painted = false;
+                    chart.ChartControl.ChartPanel.Paint += (sender, e) => painted = true;
                     Assert.Equal("ok", NtMtBridge.writePipe("ES;1;2;15.5;0;0.5;2026.12.14 10:00%ES;x%"));
-                    Assert.True(Ui.Until(() => NTBCore.GetFeedbackList.Count == 2 && !NTBCore.FeedbackListLock));
+                    Assert.True(Ui.Until(() => painted && NTBCore.GetFeedbackList.Count == 2 && !NTBCore.FeedbackListLock));
                     Assert.Null(NTBCore.GetFeedbackList[1].Instrument);
                     Assert.True(RowHas(chart, 4499.5, NTBCore.ColorList["LOSS_COLOR"]));
                     Indicator(chart).ShowMarks = false;
@@ -385,6 +420,8 @@ namespace Nt7Bridge.Tests
                     read = Ui.Read("50");
                     chart.Input("buy 1");
                     Assert.Equal("ES;SX;D;0;8;0", Wait(read));
+                    // an instrument not configured sends nothing
+                    Globals.Accounts.Single().Fill(new Instrument("YM 12-26", 1), 1);
 
                     Ui.Find<CheckBox>(form, "enablecopyCheckBox").Checked = false;
                     Assert.False(status.Visible);

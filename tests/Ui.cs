@@ -20,7 +20,8 @@ namespace Nt7Bridge.Tests
 {
     /// <summary>
     /// One UI thread with a message loop for every test, as the chart's; the indicator's user
-    /// folder is a fresh temporary one, set before the indicator reads it.
+    /// folder is a fresh temporary one, set before the indicator reads it. A control used from
+    /// another thread throws, as under the debugger.
     /// </summary>
     static class Ui
     {
@@ -32,6 +33,7 @@ namespace Nt7Bridge.Tests
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             Core.UserDataDir = Path.Combine(Path.GetTempPath(), "nt7bridge-tests-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(Core.UserDataDir + "templates/Indicator/Nt7BridgeHead/");
+            Control.CheckForIllegalCrossThreadCalls = true;
             ManualResetEvent ready = new ManualResetEvent(false);
             Control created = null;
             Thread thread = new Thread(() =>

@@ -111,6 +111,7 @@ namespace NinjaTrader.Indicator
                     }
                 }
                 textPanelTimer = new System.Timers.Timer(NTBCore.timer);
+                textPanelTimer.SynchronizingObject = this.ChartControl.ChartPanel;
                 textPanelTimer.Elapsed += (object sender, ElapsedEventArgs e) =>
                 {
                     textPanel.Text = "";
@@ -184,7 +185,9 @@ namespace NinjaTrader.Indicator
                 {
                     textPanel.IsMaster = true;
                     NTBCore.SetInstrumentPrice(inst, lastLevel);
-                    NTBCore.Executor(inst, lastLevel, lastPrice);
+                    // with no bar before it, the first tick has no level to cross from
+                    if (lastPrice != 0)
+                        NTBCore.Executor(inst, lastLevel, lastPrice);
                 }
             }
             lastPrice = Close[0];
@@ -385,6 +388,7 @@ namespace NinjaTrader.Indicator
                 {
                     if (!NTBCore.FeedbackListLock)
                     {
+                        lock (fblist)
                         foreach (Feedback fb in fblist)
                         {
                             double adjustedLevel = fb.AdjustedLevel;
@@ -421,6 +425,11 @@ namespace NinjaTrader.Indicator
 
         public void PlotInstantFeedback(InstantFeedback fb)
         {
+            if (controlChartPanel.InvokeRequired)
+            {
+                controlChartPanel.BeginInvoke(new Action<InstantFeedback>(PlotInstantFeedback), fb);
+                return;
+            }
             textPanel.Color = fb.Color;
             textPanel.Text = fb.Text;
             if (showMarks)
@@ -801,7 +810,7 @@ namespace NinjaTrader.Indicator
                         numericUpdown2.UpDownAlign = LeftRightAlignment.Right;
                         numericUpdown2.Maximum = 1000000;
                         numericUpdown2.Minimum = 0;
-                        numericUpdown2.Value = Decimal.Parse(o.Stop);
+                        numericUpdown2.Value = (decimal)NTBCore.StringToDouble(o.Stop);
                         Width += numericUpdown2.Width;
                         Left -= numericUpdown2.Width;
                         numericUpdown2.ValueChanged += new EventHandler(this.NOStopChanged);
@@ -1122,6 +1131,8 @@ namespace NinjaTrader.Indicator
                 List<double> sizes;
                 String instrument = e.Instrument.FullName;
                 o = NTBCore.GetInstrumentData(instrument);
+                if (o == null)
+                    return;
                 multiplier = 1;
                 if (e.MarketPosition == MarketPosition.Short)
                 {
@@ -1458,7 +1469,7 @@ namespace NinjaTrader.Indicator
                 foreach (KeyValuePair<IntPtr, ChartWindow> pair in chartHandleRegistry)
                 {
                     Control c = Control.FromHandle(pair.Key);
-                    c.Refresh();
+                    c.BeginInvoke(new MethodInvoker(c.Refresh));
                 }
             }
             #endregion
@@ -1661,6 +1672,8 @@ namespace NinjaTrader.Indicator
                     if (size > 0)
                     {
                         InstrumentObj instObj = NTBCore.GetInstrumentData(instrument);
+                        if (instObj == null)
+                            return;
                         String message = NTBCore.PrepareMessage(instObj.Symbol, mode, size, instObj.Stop, instObj.Slippage);
                         InstantFeedback fb = new InstantFeedback(instrument, mode, size);
                         Send(message, instObj.Channel, fb);
@@ -1730,7 +1743,7 @@ namespace NinjaTrader.Indicator
                                 Thread.Sleep(5000);
                                 dcount = -1;
                                 if (demoForm.IsShown)
-                                    demoForm.Close();
+                                    demoForm.BeginInvoke(new MethodInvoker(demoForm.Close));
                             }
                         }
                         if (debug)

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using static NinjaTrader.Indicator.Nt7BridgeHead;
 namespace NinjaTrader.Indicator
@@ -60,7 +61,7 @@ namespace NinjaTrader.Indicator
 			
 			// When opened for an instrument that is not yet in the list, its name is pre-filled so
 			// the user can add it.
-			if(a_InstrumentsList.FindItemWithText(lastInstrument) == null)
+			if(!a_InstrumentsList.Items.Cast<ListViewItem>().Any(item => item.Text == lastInstrument))
 				tbName.Text = lastInstrument;
 			// ITV is reset to 1 on every load, after the stored values are loaded.
 			edITV.Value = 1;
@@ -190,7 +191,7 @@ namespace NinjaTrader.Indicator
 				lbMessage.Text = "Must have at least Name and TG/SL values";
 				ok = false;
 			}
-			else if(a_InstrumentsList.FindItemWithText(tbName.Text) != null)
+			else if(a_InstrumentsList.Items.Cast<ListViewItem>().Any(item => item.Text == tbName.Text))
 			{
 				lbMessage.Text = "The Instrument Name is already in the list. If you want to edit, use the button below.";
 				ok = false;
