@@ -444,11 +444,14 @@ namespace Nt7Bridge.Tests
                 try
                 {
                     NTBCore.dcount = 10;
-                    Task<string> read = Ui.Read("51");
+                    Task<string>[] reads = { Ui.Read("51"), Ui.Read("51") };
+                    Ui.Until(() => false, 300);
                     Stopwatch watch = Stopwatch.StartNew();
+                    // two sends at once: both wait behind the notice, both arrive
                     NTBCore.Executor("ES 12-26", "SELL", 2);
+                    NTBCore.Executor("ES 12-26", "BUY", 1);
                     Assert.Contains(Application.OpenForms.Cast<Form>(), f => f.Name == "ButtonAlert");
-                    Assert.Equal("ES;SELL;D;2;8;0", Wait(read));
+                    Assert.Equal(new[] { "ES;BUY;D;1;8;0", "ES;SELL;D;2;8;0" }, reads.Select(Wait).OrderBy(m => m));
                     Assert.InRange(watch.ElapsedMilliseconds, 4500, 15000);
                     Assert.True(Ui.Until(() => !Application.OpenForms.Cast<Form>().Any(f => f.Name == "ButtonAlert")));
                 }

@@ -1742,7 +1742,7 @@ namespace NinjaTrader.Indicator
                                     Trace.WriteLine("CLIENT: demo delay");
                                 Thread.Sleep(5000);
                                 dcount = -1;
-                                if (demoForm.IsShown)
+                                if (demoForm.IsShown && demoForm.IsHandleCreated)
                                     demoForm.BeginInvoke(new MethodInvoker(demoForm.Close));
                             }
                         }
