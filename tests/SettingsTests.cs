@@ -160,11 +160,11 @@ namespace Nt7Bridge.Tests
                 Ui.Find<TabControl>(form, "tabControl1").SelectedIndex = 1;
                 Ui.Find<TextBox>(form, "tbLicenseKey").Text = "ABCD-1234";
                 Func<bool> refused = Ui.CloseBoxWhenShown("Attention");
-                Ui.Click(form, "btnCopy");
+                Ui.Click(form, "btnActivate");
                 Assert.True(refused());
                 Assert.True(NTBSecurity.IsDemo);
-                Assert.True(Ui.Find<GroupBox>(form, "groupBox2").Visible);
-                Assert.False(Ui.Find<GroupBox>(form, "groupBox3").Visible);
+                Assert.True(Ui.Find<GroupBox>(form, "groupBoxDemo").Visible);
+                Assert.False(Ui.Find<GroupBox>(form, "groupBoxLicensed").Visible);
                 form.Close();
 
                 string bin = Directory.GetCurrentDirectory();

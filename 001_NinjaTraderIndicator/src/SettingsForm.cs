@@ -17,7 +17,7 @@ namespace NinjaTrader.Indicator
 		/// one.
 		/// </summary>
 		private static bool formDisplayed;
-		private bool indexChanged;
+		private bool deletePending;
 		private List<Control> columnControls;
 		private string lastInstrument = "";
 		
@@ -54,14 +54,14 @@ namespace NinjaTrader.Indicator
 			// enable the form show flag
 			formDisplayed = true;
 			
-			// init from INI file
+			// load the copy mode state
 			NTBCopy.LoadCopyVars(copyAccountsCB, enablecopyCheckBox);
 			// load values
 			NTBCore.VarsToForm(this);
 			
 			// When opened for an instrument that is not yet in the list, its name is pre-filled so
 			// the user can add it.
-			if(!a_InstrumentsList.Items.Cast<ListViewItem>().Any(item => item.Text == lastInstrument))
+			if(!masterInstrumentsListView.Items.Cast<ListViewItem>().Any(item => item.Text == lastInstrument))
 				tbName.Text = lastInstrument;
 			// ITV is reset to 1 on every load, after the stored values are loaded.
 			edITV.Value = 1;
@@ -70,8 +70,8 @@ namespace NinjaTrader.Indicator
 			if (NTBSecurity.IsUpdate)
 			{
 				linkDownload.Visible = true;
-				stripe1.Text = "LICENSED Version NEW !!!";
-				stripe1.BackColor = Color.Teal;
+				lbStatus.Text = "LICENSED Version NEW !!!";
+				lbStatus.BackColor = Color.Teal;
 			}
 			// A licensed copy swaps the demo licence box for the licensed one in the same place.
 			if (!NTBSecurity.IsDemo) DemoToLicense();
@@ -93,7 +93,7 @@ namespace NinjaTrader.Indicator
 		{
 			// A pending delete must be re-added or cancelled first, otherwise the deleted row
 			// would be saved as removed.
-			if (indexChanged) {lbMessage.Text = "Press ACT or CANCEL before leaving"; return;}
+			if (deletePending) {lbMessage.Text = "Press ACT or CANCEL before leaving"; return;}
 			// save variables on persistency and update indicator and copying
 			NTBCore.FormToVars(this);
 			NTBCore.VarsToFile();
@@ -109,8 +109,8 @@ namespace NinjaTrader.Indicator
 		
 		void BtnEditClick( object sender, System.EventArgs e )
 		{
-			if (a_InstrumentsList.SelectedItems.Count == 0) return;
-			ListViewItem item = a_InstrumentsList.SelectedItems[0];
+			if (masterInstrumentsListView.SelectedItems.Count == 0) return;
+			ListViewItem item = masterInstrumentsListView.SelectedItems[0];
 			
 			// copy values into text boxes
 			UpdateForm(item);
@@ -118,27 +118,27 @@ namespace NinjaTrader.Indicator
 		
 		void BtnDeleteClick( object sender, System.EventArgs e )
 		{
-			if (a_InstrumentsList.SelectedItems.Count == 0) return;
+			if (masterInstrumentsListView.SelectedItems.Count == 0) return;
 			// The row is gone from the list but its values stay in the text boxes; Save is blocked
 			// until the user re-adds it with the add button.
-			indexChanged = true;
+			deletePending = true;
 			btnAddSymbol.Text = "Undo Delete";
-			ListViewItem item = a_InstrumentsList.SelectedItems[0];
+			ListViewItem item = masterInstrumentsListView.SelectedItems[0];
 			
 			// removing the selected item
 			// copy values into text boxes
-			a_InstrumentsList.Items.Remove(item);
+			masterInstrumentsListView.Items.Remove(item);
 			UpdateForm(item);
 		}
 		
 		void BtnUpdateClick( object sender, System.EventArgs e )
 		{
-			ListView.SelectedListViewItemCollection selectedItem = a_InstrumentsList.SelectedItems;
+			ListView.SelectedListViewItemCollection selectedItem = masterInstrumentsListView.SelectedItems;
 			if (selectedItem.Count > 0)
 			{
 				lbMessage.Text = "";
 				
-				ListViewItem item = a_InstrumentsList.SelectedItems[0];
+				ListViewItem item = masterInstrumentsListView.SelectedItems[0];
 				
 				// Starts at 1000 so the smallest non-empty absolute SL/TP value wins; e.g. SL "-8"
 				// and TP "12" give 8 ticks. If every column from 5 on is empty, 1000 is sent.
@@ -168,12 +168,12 @@ namespace NinjaTrader.Indicator
 		
 		void BtnDestroyClick( object sender, System.EventArgs e )
 		{
-			if (a_InstrumentsList.SelectedItems.Count == 0) return;
-			ListViewItem item = a_InstrumentsList.SelectedItems[0];
+			if (masterInstrumentsListView.SelectedItems.Count == 0) return;
+			ListViewItem item = masterInstrumentsListView.SelectedItems[0];
 			
 			// Unlike Delete, this also removes the instrument's orders at once and leaves no
 			// values to restore.
-			a_InstrumentsList.Items.Remove(item);
+			masterInstrumentsListView.Items.Remove(item);
 			
 			// emulate a receive from outside
 			NTBCore.RemoveInstrumentOrders(item.Text);
@@ -191,7 +191,7 @@ namespace NinjaTrader.Indicator
 				lbMessage.Text = "Must have at least Name and TG/SL values";
 				ok = false;
 			}
-			else if(a_InstrumentsList.Items.Cast<ListViewItem>().Any(item => item.Text == tbName.Text))
+			else if(masterInstrumentsListView.Items.Cast<ListViewItem>().Any(item => item.Text == tbName.Text))
 			{
 				lbMessage.Text = "The Instrument Name is already in the list. If you want to edit, use the button below.";
 				ok = false;
@@ -207,7 +207,7 @@ namespace NinjaTrader.Indicator
 			if (ok)
 			{
 				// In demo mode no more than two instruments can be added.
-				if (NTBSecurity.IsDemo && a_InstrumentsList.Items.Count >= 2)
+				if (NTBSecurity.IsDemo && masterInstrumentsListView.Items.Count >= 2)
 				{
 					lbMessage.Text = NTBCore.Decode(NTBCore.hash2);
 				}
@@ -217,7 +217,7 @@ namespace NinjaTrader.Indicator
 				lbMessage.Text = "";
 				// Clears the pending delete so Save is allowed again after a deleted row is
 				// re-added.
-				indexChanged = false;
+				deletePending = false;
 				}
 			}
 		}
@@ -236,54 +236,54 @@ namespace NinjaTrader.Indicator
 		}
 		
 		
-		void BtnColorSB1Click(object sender, EventArgs e)
+		void BtnPositionColorClick(object sender, EventArgs e)
 		{
-			getColor(btnColorSB1);
+			GetColor(btnPositionColor);
 		}
 		
-		void BtnColorTB1Click(object sender, EventArgs e)
+		void BtnNeutralColorClick(object sender, EventArgs e)
 		{
-			getColor(btnColorTB1);
+			GetColor(btnNeutralColor);
 		}
 		
-		void BtnColorLine1Click(object sender, EventArgs e)
+		void BtnBuyColorClick(object sender, EventArgs e)
 		{
-			getColor(btnColorLine1);
+			GetColor(btnBuyColor);
 		}
 		
-		void BtnColorSBBHClick(object sender, EventArgs e)
+		void BtnSellColorClick(object sender, EventArgs e)
 		{
-			getColor(btnColorSBBH);
+			GetColor(btnSellColor);
 		}
 		
-		void BtnColorTBBHClick(object sender, EventArgs e)
+		void BtnWhiteColorClick(object sender, EventArgs e)
 		{
-			getColor(btnColorTBBH);
+			GetColor(btnWhiteColor);
 		}
 		
-		void BtnColorLineBHClick(object sender, EventArgs e)
+		void BtnMarketColorClick(object sender, EventArgs e)
 		{
-			getColor(btnColorLineBH);
+			GetColor(btnMarketColor);
 		}
 		
-		void BtnColorFBBHClick(object sender, EventArgs e) {
-			getColor(btnColorFBBH);
+		void BtnFBuyColorClick(object sender, EventArgs e) {
+			GetColor(btnFBuyColor);
 		}	
 		
-		void BtnColorFBP1Click(object sender, EventArgs e) {
-			getColor(btnColorFBP1);
+		void BtnFSellColorClick(object sender, EventArgs e) {
+			GetColor(btnFSellColor);
 		}
 		
-		void BtnColorFPBHClick(object sender, EventArgs e) {
-			getColor(btnColorFPBH);
+		void BtnMixedColorClick(object sender, EventArgs e) {
+			GetColor(btnMixedColor);
 		}
 		
-		void BtnColorExtra1Click(object sender, EventArgs e) {
-			getColor(btnColorExtra1);
+		void BtnProfitColorClick(object sender, EventArgs e) {
+			GetColor(btnProfitColor);
 		}
 		
-		void BtnColorExtraBHClick(object sender, EventArgs e) {
-			getColor(btnColorExtraBH);
+		void BtnLossColorClick(object sender, EventArgs e) {
+			GetColor(btnLossColor);
 		}
 		#endregion
 		
@@ -308,7 +308,7 @@ namespace NinjaTrader.Indicator
 		private void InsertNewInstrument()
 		{
 			// The first column goes in as the item text, so the loop starts at index 1.
-			ListViewItem item = a_InstrumentsList.Items.Add(tbName.Text);
+			ListViewItem item = masterInstrumentsListView.Items.Add(tbName.Text);
 			tbName.Text = "";
 			
 			// add the other columns and reset the controls
@@ -337,7 +337,7 @@ namespace NinjaTrader.Indicator
 		/// Opens with the button's current colour; the button's back colour is the stored value,
 		/// and Cancel leaves it unchanged.
 		/// </summary>
-		private void getColor(Button button)
+		private void GetColor(Button button)
 		{
 			ColorDialog dialog = new ColorDialog();
 			dialog.Color = button.BackColor;
@@ -364,11 +364,11 @@ namespace NinjaTrader.Indicator
 		
 		private void DemoToLicense()
 		{
-			groupBox2.Visible = false;
-			groupBox3.Visible = true;
-			// groupBox3 takes groupBox2's position so the licensed box appears where the demo box
-			// was.
-			groupBox3.Location = groupBox2.Location;
+			groupBoxDemo.Visible = false;
+			groupBoxLicensed.Visible = true;
+			// groupBoxLicensed takes groupBoxDemo's position so the licensed box appears where the
+			// demo box was.
+			groupBoxLicensed.Location = groupBoxDemo.Location;
 		}
 		
 		private void BtnActivateClick(object sender, EventArgs e)
@@ -384,12 +384,12 @@ namespace NinjaTrader.Indicator
 			}
 		}
 		
-		void LicenseSiteLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+		void LinkDownloadLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
 			System.Diagnostics.Process.Start(NTBSecurity.downloadLink);
 		}
 		
-		void Link_DownloadClicked(object sender, System.EventArgs e)
+		void LbBuyLicenseClick(object sender, System.EventArgs e)
 		{
 			System.Diagnostics.Process.Start(NTBSecurity.downloadLink);
 		}
@@ -399,11 +399,11 @@ namespace NinjaTrader.Indicator
 			System.Diagnostics.Process.Start(NTBSecurity.companylink);
 		}
 		
-		void AccountTBTextChanged(object sender, EventArgs e)
+		void TbLicenseKeyTextChanged(object sender, EventArgs e)
 		{
 			// The OK button for licence activation is shown only while a key has been typed.
-			if ((sender as TextBox).Text.Length > 0) {btnCopy.Visible = true;}
-			else {btnCopy.Visible = false;}
+			if ((sender as TextBox).Text.Length > 0) {btnActivate.Visible = true;}
+			else {btnActivate.Visible = false;}
 		}
 		
 		void EnablecopyCheckBoxCheckedChanged(object sender, EventArgs e)
@@ -420,7 +420,7 @@ namespace NinjaTrader.Indicator
 		
 		#region Designer
 		private IContainer components;
-		private ListView a_InstrumentsList;
+		private ListView masterInstrumentsListView;
 		private ColumnHeader colName;
 		private ColumnHeader colTG;
 		private ColumnHeader colITV;
@@ -449,7 +449,7 @@ namespace NinjaTrader.Indicator
 		private TextBox tbTarget4;
 		private TextBox tbTarget5;
 		private TextBox tbUpdateInfo;
-		private ComboBox cbMode;
+		private ComboBox controlKeyCombo;
 		private ColorDialog colorDialog1;
 		private GroupBox groupBoxInstruments;
 		private GroupBox groupBoxUpdate;
@@ -457,9 +457,9 @@ namespace NinjaTrader.Indicator
 		private Label lbColorRow2;
 		private Label lbColorRow1;
 		private Label lbMode;
-		private Button btnColorFPBH;
-		private Button btnColorFBP1;
-		private Button btnColorFBBH;
+		private Button btnMixedColor;
+		private Button btnFSellColor;
+		private Button btnFBuyColor;
 		private Label lbColorLine2;
 		private Label lbColorSell2;
 		private Label lbColorBuy2;
@@ -469,12 +469,12 @@ namespace NinjaTrader.Indicator
 		private Label lbColorBuy;
 		private Label lbColorTarget;
 		private Label lbColorStop;
-		private Button btnColorLineBH;
-		private Button btnColorTBBH;
-		private Button btnColorSBBH;
-		private Button btnColorTB1;
-		private Button btnColorLine1;
-		private Button btnColorSB1;
+		private Button btnMarketColor;
+		private Button btnWhiteColor;
+		private Button btnSellColor;
+		private Button btnNeutralColor;
+		private Button btnBuyColor;
+		private Button btnPositionColor;
 		private NumericUpDown edOOR;
 		private NumericUpDown edWTU;
 		private NumericUpDown edITV;
@@ -482,34 +482,34 @@ namespace NinjaTrader.Indicator
 		private LinkLabel linkLabelCompany;
 		private Label lbProduct;
 		private Label lbColorRow3;
-		private Button btnColorExtraBH;
-		private Button btnColorExtra1;
+		private Button btnLossColor;
+		private Button btnProfitColor;
 		private Label lbColorSell3;
 		private Label lbColorBuy3;
 		private TabControl tabControl1;
 		private TabPage tabPageInstruments;
 		private TabPage tabPageSettings;
-		private NumericUpDown edMinutes;
-		private ComboBox cbOption;
+		private NumericUpDown modifyThresholdUpDown;
+		private ComboBox mouseButtonCombo;
 		private Label lbMinutes;
 		private Label lbOption;
 		private Button btnCancelSettings;
 		private Button btnSaveSettings;
 		private GroupBox groupBoxOptions;
-		private GroupBox groupBox3;
+		private GroupBox groupBoxLicensed;
 		private Label lbLicensed;
-		private GroupBox groupBox2;
-		private Button btnCopy;
+		private GroupBox groupBoxDemo;
+		private Button btnActivate;
 		private Label lbBuyLicense;
 		private Label lbDemo;
 		private TextBox tbLicenseKey;
 		private GroupBox groupBoxVersion;
-		private Label stripe1;
+		private Label lbStatus;
 		private Label lbStatusCaption;
 		private Label lbVersion;
 		private Label lbVersionCaption;
 		private Label lbOrderMode;
-		private ComboBox cbOrderMode;
+		private ComboBox marketModesCombo;
 		private GroupBox groupBoxAbout;
 		private CheckBox debugcbox;
 		private Label lbSmall;
@@ -520,8 +520,8 @@ namespace NinjaTrader.Indicator
 		private GroupBox groupBoxCopy;
 		public CheckBox enablecopyCheckBox;
 		private GroupBox groupBoxOther;
-		private CheckBox chkOption2;
-		private CheckBox chkOption1;
+		private CheckBox useChangeableStopCheckBox;
+		private CheckBox useMoneyManagementCheckBox;
 		
 		protected override void Dispose(bool disposing)
 		{
@@ -536,7 +536,7 @@ namespace NinjaTrader.Indicator
 		private void InitializeComponent()
 		{
 			this.components = new Container();
-			this.a_InstrumentsList = new ListView();
+			this.masterInstrumentsListView = new ListView();
 			this.colName = new ColumnHeader();
 			this.colTG = new ColumnHeader();
 			this.colITV = new ColumnHeader();
@@ -563,7 +563,7 @@ namespace NinjaTrader.Indicator
 			this.btnDestroySymbol = new Button();
 			this.btnUpdateOrders = new Button();
 			this.tbUpdateInfo = new TextBox();
-			this.cbMode = new ComboBox();
+			this.controlKeyCombo = new ComboBox();
 			this.colorDialog1 = new ColorDialog();
 			this.groupBoxInstruments = new GroupBox();
 			this.edOOR = new NumericUpDown();
@@ -575,37 +575,37 @@ namespace NinjaTrader.Indicator
 			this.groupBoxColors = new GroupBox();
 			this.lbColorBH = new Label();
 			this.lbColorRow3 = new Label();
-			this.btnColorExtraBH = new Button();
+			this.btnLossColor = new Button();
 			this.lbColorRow2 = new Label();
 			this.lbColorRow1 = new Label();
 			this.lbColorSell = new Label();
-			this.btnColorExtra1 = new Button();
+			this.btnProfitColor = new Button();
 			this.lbColorLine2 = new Label();
-			this.btnColorSBBH = new Button();
+			this.btnSellColor = new Button();
 			this.lbColorLine = new Label();
-			this.btnColorFBBH = new Button();
-			this.btnColorTB1 = new Button();
+			this.btnFBuyColor = new Button();
+			this.btnNeutralColor = new Button();
 			this.lbColorBuy2 = new Label();
-			this.btnColorTBBH = new Button();
+			this.btnWhiteColor = new Button();
 			this.lbColorSell3 = new Label();
 			this.lbColorStop = new Label();
-			this.btnColorFBP1 = new Button();
-			this.btnColorLineBH = new Button();
+			this.btnFSellColor = new Button();
+			this.btnMarketColor = new Button();
 			this.lbColorSell2 = new Label();
-			this.btnColorLine1 = new Button();
-			this.btnColorFPBH = new Button();
+			this.btnBuyColor = new Button();
+			this.btnMixedColor = new Button();
 			this.lbColorBuy3 = new Label();
 			this.lbColorTarget = new Label();
-			this.btnColorSB1 = new Button();
+			this.btnPositionColor = new Button();
 			this.lbColorBuy = new Label();
-			this.edMinutes = new NumericUpDown();
-			this.cbOption = new ComboBox();
+			this.modifyThresholdUpDown = new NumericUpDown();
+			this.mouseButtonCombo = new ComboBox();
 			this.lbMinutes = new Label();
 			this.lbOption = new Label();
 			this.lbMode = new Label();
 			this.toolTip1 = new ToolTip(this.components);
 			this.lbDemo = new Label();
-			this.cbOrderMode = new ComboBox();
+			this.marketModesCombo = new ComboBox();
 			this.copyAccountsCB = new ComboBox();
 			this.lbLicensed = new Label();
 			this.linkLabelCompany = new LinkLabel();
@@ -614,22 +614,22 @@ namespace NinjaTrader.Indicator
 			this.tabPageInstruments = new TabPage();
 			this.tabPageSettings = new TabPage();
 			this.groupBoxOther = new GroupBox();
-			this.chkOption2 = new CheckBox();
+			this.useChangeableStopCheckBox = new CheckBox();
 			this.groupBoxCopy = new GroupBox();
 			this.lbCopyAccount = new Label();
 			this.enablecopyCheckBox = new CheckBox();
 			this.groupBoxAbout = new GroupBox();
-			this.groupBox3 = new GroupBox();
+			this.groupBoxLicensed = new GroupBox();
 			this.lbSmall = new Label();
 			this.groupBoxVersion = new GroupBox();
 			this.lbEmpty = new Label();
 			this.linkDownload = new LinkLabel();
-			this.stripe1 = new Label();
+			this.lbStatus = new Label();
 			this.lbStatusCaption = new Label();
 			this.lbVersion = new Label();
 			this.lbVersionCaption = new Label();
-			this.groupBox2 = new GroupBox();
-			this.btnCopy = new Button();
+			this.groupBoxDemo = new GroupBox();
+			this.btnActivate = new Button();
 			this.lbBuyLicense = new Label();
 			this.tbLicenseKey = new TextBox();
 			this.debugcbox = new CheckBox();
@@ -637,30 +637,30 @@ namespace NinjaTrader.Indicator
 			this.lbOrderMode = new Label();
 			this.btnCancelSettings = new Button();
 			this.btnSaveSettings = new Button();
-			this.chkOption1 = new CheckBox();
+			this.useMoneyManagementCheckBox = new CheckBox();
 			this.groupBoxInstruments.SuspendLayout();
 			((ISupportInitialize)this.edOOR).BeginInit();
 			((ISupportInitialize)this.edWTU).BeginInit();
 			((ISupportInitialize)this.edITV).BeginInit();
 			this.groupBoxUpdate.SuspendLayout();
 			this.groupBoxColors.SuspendLayout();
-			((ISupportInitialize)this.edMinutes).BeginInit();
+			((ISupportInitialize)this.modifyThresholdUpDown).BeginInit();
 			this.tabControl1.SuspendLayout();
 			this.tabPageInstruments.SuspendLayout();
 			this.tabPageSettings.SuspendLayout();
 			this.groupBoxOther.SuspendLayout();
 			this.groupBoxCopy.SuspendLayout();
 			this.groupBoxAbout.SuspendLayout();
-			this.groupBox3.SuspendLayout();
+			this.groupBoxLicensed.SuspendLayout();
 			this.groupBoxVersion.SuspendLayout();
-			this.groupBox2.SuspendLayout();
+			this.groupBoxDemo.SuspendLayout();
 			this.groupBoxOptions.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// a_InstrumentsList
+			// masterInstrumentsListView
 			// 
-			this.a_InstrumentsList.BackColor = Color.Gainsboro;
-			this.a_InstrumentsList.Columns.AddRange(new ColumnHeader[] {
+			this.masterInstrumentsListView.BackColor = Color.Gainsboro;
+			this.masterInstrumentsListView.Columns.AddRange(new ColumnHeader[] {
 				this.colName,
 				this.colTG,
 				this.colITV,
@@ -672,17 +672,17 @@ namespace NinjaTrader.Indicator
 				this.colTarget3,
 				this.colTarget4,
 				this.colTarget5});
-			this.a_InstrumentsList.FullRowSelect = true;
-			this.a_InstrumentsList.GridLines = true;
-			this.a_InstrumentsList.HeaderStyle = ColumnHeaderStyle.Nonclickable;
-			this.a_InstrumentsList.Location = new Point(17, 19);
-			this.a_InstrumentsList.MultiSelect = false;
-			this.a_InstrumentsList.Name = "MasterInstrumentsListView";
-			this.a_InstrumentsList.Size = new Size(636, 157);
-			this.a_InstrumentsList.TabIndex = 0;
-			this.toolTip1.SetToolTip(this.a_InstrumentsList, "Configured instruments");
-			this.a_InstrumentsList.UseCompatibleStateImageBehavior = false;
-			this.a_InstrumentsList.View = View.Details;
+			this.masterInstrumentsListView.FullRowSelect = true;
+			this.masterInstrumentsListView.GridLines = true;
+			this.masterInstrumentsListView.HeaderStyle = ColumnHeaderStyle.Nonclickable;
+			this.masterInstrumentsListView.Location = new Point(17, 19);
+			this.masterInstrumentsListView.MultiSelect = false;
+			this.masterInstrumentsListView.Name = "MasterInstrumentsListView";
+			this.masterInstrumentsListView.Size = new Size(636, 157);
+			this.masterInstrumentsListView.TabIndex = 0;
+			this.toolTip1.SetToolTip(this.masterInstrumentsListView, "Configured instruments");
+			this.masterInstrumentsListView.UseCompatibleStateImageBehavior = false;
+			this.masterInstrumentsListView.View = View.Details;
 			// 
 			// columns
 			// 
@@ -860,19 +860,19 @@ namespace NinjaTrader.Indicator
 			this.tbUpdateInfo.TabIndex = 23;
 			this.tbUpdateInfo.Text = "Select an instrument in the list and press the button to update its orders.";
 			// 
-			// cbMode
+			// controlKeyCombo
 			// 
-			this.cbMode.FormattingEnabled = true;
-			this.cbMode.Items.AddRange(new object[] {
+			this.controlKeyCombo.FormattingEnabled = true;
+			this.controlKeyCombo.Items.AddRange(new object[] {
 				"Shift",
 				"Control",
 				"Alt"});
-			this.cbMode.Location = new Point(149, 17);
-			this.cbMode.Name = "controlKeyCombo";
-			this.cbMode.Size = new Size(55, 21);
-			this.cbMode.TabIndex = 26;
-			this.cbMode.Text = "Control";
-			this.toolTip1.SetToolTip(this.cbMode, "Mode");
+			this.controlKeyCombo.Location = new Point(149, 17);
+			this.controlKeyCombo.Name = "controlKeyCombo";
+			this.controlKeyCombo.Size = new Size(55, 21);
+			this.controlKeyCombo.TabIndex = 26;
+			this.controlKeyCombo.Text = "Control";
+			this.toolTip1.SetToolTip(this.controlKeyCombo, "Mode");
 			// 
 			// groupBoxInstruments
 			// 
@@ -892,7 +892,7 @@ namespace NinjaTrader.Indicator
 			this.groupBoxInstruments.Controls.Add(this.btnAddSymbol);
 			this.groupBoxInstruments.Controls.Add(this.tbTG);
 			this.groupBoxInstruments.Controls.Add(this.tbName);
-			this.groupBoxInstruments.Controls.Add(this.a_InstrumentsList);
+			this.groupBoxInstruments.Controls.Add(this.masterInstrumentsListView);
 			this.groupBoxInstruments.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(238)));
 			this.groupBoxInstruments.ForeColor = SystemColors.ControlDark;
 			this.groupBoxInstruments.Location = new Point(6, 20);
@@ -962,28 +962,28 @@ namespace NinjaTrader.Indicator
 			this.groupBoxColors.BackColor = SystemColors.Control;
 			this.groupBoxColors.Controls.Add(this.lbColorBH);
 			this.groupBoxColors.Controls.Add(this.lbColorRow3);
-			this.groupBoxColors.Controls.Add(this.btnColorExtraBH);
+			this.groupBoxColors.Controls.Add(this.btnLossColor);
 			this.groupBoxColors.Controls.Add(this.lbColorRow2);
 			this.groupBoxColors.Controls.Add(this.lbColorRow1);
 			this.groupBoxColors.Controls.Add(this.lbColorSell);
-			this.groupBoxColors.Controls.Add(this.btnColorExtra1);
+			this.groupBoxColors.Controls.Add(this.btnProfitColor);
 			this.groupBoxColors.Controls.Add(this.lbColorLine2);
-			this.groupBoxColors.Controls.Add(this.btnColorSBBH);
+			this.groupBoxColors.Controls.Add(this.btnSellColor);
 			this.groupBoxColors.Controls.Add(this.lbColorLine);
-			this.groupBoxColors.Controls.Add(this.btnColorFBBH);
-			this.groupBoxColors.Controls.Add(this.btnColorTB1);
+			this.groupBoxColors.Controls.Add(this.btnFBuyColor);
+			this.groupBoxColors.Controls.Add(this.btnNeutralColor);
 			this.groupBoxColors.Controls.Add(this.lbColorBuy2);
-			this.groupBoxColors.Controls.Add(this.btnColorTBBH);
+			this.groupBoxColors.Controls.Add(this.btnWhiteColor);
 			this.groupBoxColors.Controls.Add(this.lbColorSell3);
 			this.groupBoxColors.Controls.Add(this.lbColorStop);
-			this.groupBoxColors.Controls.Add(this.btnColorFBP1);
-			this.groupBoxColors.Controls.Add(this.btnColorLineBH);
+			this.groupBoxColors.Controls.Add(this.btnFSellColor);
+			this.groupBoxColors.Controls.Add(this.btnMarketColor);
 			this.groupBoxColors.Controls.Add(this.lbColorSell2);
-			this.groupBoxColors.Controls.Add(this.btnColorLine1);
-			this.groupBoxColors.Controls.Add(this.btnColorFPBH);
+			this.groupBoxColors.Controls.Add(this.btnBuyColor);
+			this.groupBoxColors.Controls.Add(this.btnMixedColor);
 			this.groupBoxColors.Controls.Add(this.lbColorBuy3);
 			this.groupBoxColors.Controls.Add(this.lbColorTarget);
-			this.groupBoxColors.Controls.Add(this.btnColorSB1);
+			this.groupBoxColors.Controls.Add(this.btnPositionColor);
 			this.groupBoxColors.Controls.Add(this.lbColorBuy);
 			this.groupBoxColors.FlatStyle = FlatStyle.Flat;
 			this.groupBoxColors.ForeColor = SystemColors.ControlText;
@@ -1015,15 +1015,15 @@ namespace NinjaTrader.Indicator
 			this.lbColorRow3.TabIndex = 50;
 			this.lbColorRow3.Text = "Panel 3:";
 			// 
-			// btnColorExtraBH
+			// btnLossColor
 			// 
-			this.btnColorExtraBH.FlatStyle = FlatStyle.Flat;
-			this.btnColorExtraBH.Location = new Point(136, 110);
-			this.btnColorExtraBH.Name = "LOSS_COLOR";
-			this.btnColorExtraBH.Size = new Size(25, 10);
-			this.btnColorExtraBH.TabIndex = 24;
-			this.btnColorExtraBH.UseVisualStyleBackColor = true;
-			this.btnColorExtraBH.Click += new EventHandler(this.BtnColorExtraBHClick);
+			this.btnLossColor.FlatStyle = FlatStyle.Flat;
+			this.btnLossColor.Location = new Point(136, 110);
+			this.btnLossColor.Name = "LOSS_COLOR";
+			this.btnLossColor.Size = new Size(25, 10);
+			this.btnLossColor.TabIndex = 24;
+			this.btnLossColor.UseVisualStyleBackColor = true;
+			this.btnLossColor.Click += new EventHandler(this.BtnLossColorClick);
 			// 
 			// lbColorRow2
 			// 
@@ -1055,15 +1055,15 @@ namespace NinjaTrader.Indicator
 			this.lbColorSell.TabIndex = 34;
 			this.lbColorSell.Text = "Sell";
 			// 
-			// btnColorExtra1
+			// btnProfitColor
 			// 
-			this.btnColorExtra1.FlatStyle = FlatStyle.Flat;
-			this.btnColorExtra1.Location = new Point(102, 110);
-			this.btnColorExtra1.Name = "PROFIT_COLOR";
-			this.btnColorExtra1.Size = new Size(25, 10);
-			this.btnColorExtra1.TabIndex = 23;
-			this.btnColorExtra1.UseVisualStyleBackColor = true;
-			this.btnColorExtra1.Click += new EventHandler(this.BtnColorExtra1Click);
+			this.btnProfitColor.FlatStyle = FlatStyle.Flat;
+			this.btnProfitColor.Location = new Point(102, 110);
+			this.btnProfitColor.Name = "PROFIT_COLOR";
+			this.btnProfitColor.Size = new Size(25, 10);
+			this.btnProfitColor.TabIndex = 23;
+			this.btnProfitColor.UseVisualStyleBackColor = true;
+			this.btnProfitColor.Click += new EventHandler(this.BtnProfitColorClick);
 			// 
 			// lbColorLine2
 			// 
@@ -1075,15 +1075,15 @@ namespace NinjaTrader.Indicator
 			this.lbColorLine2.TabIndex = 39;
 			this.lbColorLine2.Text = "Line";
 			// 
-			// btnColorSBBH
+			// btnSellColor
 			// 
-			this.btnColorSBBH.FlatStyle = FlatStyle.Flat;
-			this.btnColorSBBH.Location = new Point(200, 32);
-			this.btnColorSBBH.Name = "SELL_COLOR";
-			this.btnColorSBBH.Size = new Size(25, 10);
-			this.btnColorSBBH.TabIndex = 17;
-			this.btnColorSBBH.UseVisualStyleBackColor = true;
-			this.btnColorSBBH.Click += new EventHandler(this.BtnColorSBBHClick);
+			this.btnSellColor.FlatStyle = FlatStyle.Flat;
+			this.btnSellColor.Location = new Point(200, 32);
+			this.btnSellColor.Name = "SELL_COLOR";
+			this.btnSellColor.Size = new Size(25, 10);
+			this.btnSellColor.TabIndex = 17;
+			this.btnSellColor.UseVisualStyleBackColor = true;
+			this.btnSellColor.Click += new EventHandler(this.BtnSellColorClick);
 			// 
 			// lbColorLine
 			// 
@@ -1095,25 +1095,25 @@ namespace NinjaTrader.Indicator
 			this.lbColorLine.TabIndex = 35;
 			this.lbColorLine.Text = "Line";
 			// 
-			// btnColorFBBH
+			// btnFBuyColor
 			// 
-			this.btnColorFBBH.FlatStyle = FlatStyle.Flat;
-			this.btnColorFBBH.Location = new Point(102, 71);
-			this.btnColorFBBH.Name = "FBUY_COLOR";
-			this.btnColorFBBH.Size = new Size(25, 10);
-			this.btnColorFBBH.TabIndex = 20;
-			this.btnColorFBBH.UseVisualStyleBackColor = true;
-			this.btnColorFBBH.Click += new EventHandler(this.BtnColorFBBHClick);
+			this.btnFBuyColor.FlatStyle = FlatStyle.Flat;
+			this.btnFBuyColor.Location = new Point(102, 71);
+			this.btnFBuyColor.Name = "FBUY_COLOR";
+			this.btnFBuyColor.Size = new Size(25, 10);
+			this.btnFBuyColor.TabIndex = 20;
+			this.btnFBuyColor.UseVisualStyleBackColor = true;
+			this.btnFBuyColor.Click += new EventHandler(this.BtnFBuyColorClick);
 			// 
-			// btnColorTB1
+			// btnNeutralColor
 			// 
-			this.btnColorTB1.FlatStyle = FlatStyle.Flat;
-			this.btnColorTB1.Location = new Point(136, 32);
-			this.btnColorTB1.Name = "NEUTRAL_COLOR";
-			this.btnColorTB1.Size = new Size(25, 10);
-			this.btnColorTB1.TabIndex = 15;
-			this.btnColorTB1.UseVisualStyleBackColor = true;
-			this.btnColorTB1.Click += new EventHandler(this.BtnColorTB1Click);
+			this.btnNeutralColor.FlatStyle = FlatStyle.Flat;
+			this.btnNeutralColor.Location = new Point(136, 32);
+			this.btnNeutralColor.Name = "NEUTRAL_COLOR";
+			this.btnNeutralColor.Size = new Size(25, 10);
+			this.btnNeutralColor.TabIndex = 15;
+			this.btnNeutralColor.UseVisualStyleBackColor = true;
+			this.btnNeutralColor.Click += new EventHandler(this.BtnNeutralColorClick);
 			// 
 			// lbColorBuy2
 			// 
@@ -1125,15 +1125,15 @@ namespace NinjaTrader.Indicator
 			this.lbColorBuy2.TabIndex = 37;
 			this.lbColorBuy2.Text = "Buy";
 			// 
-			// btnColorTBBH
+			// btnWhiteColor
 			// 
-			this.btnColorTBBH.FlatStyle = FlatStyle.Flat;
-			this.btnColorTBBH.Location = new Point(230, 32);
-			this.btnColorTBBH.Name = "WHITE_COLOR";
-			this.btnColorTBBH.Size = new Size(25, 10);
-			this.btnColorTBBH.TabIndex = 18;
-			this.btnColorTBBH.UseVisualStyleBackColor = true;
-			this.btnColorTBBH.Click += new EventHandler(this.BtnColorTBBHClick);
+			this.btnWhiteColor.FlatStyle = FlatStyle.Flat;
+			this.btnWhiteColor.Location = new Point(230, 32);
+			this.btnWhiteColor.Name = "WHITE_COLOR";
+			this.btnWhiteColor.Size = new Size(25, 10);
+			this.btnWhiteColor.TabIndex = 18;
+			this.btnWhiteColor.UseVisualStyleBackColor = true;
+			this.btnWhiteColor.Click += new EventHandler(this.BtnWhiteColorClick);
 			// 
 			// lbColorSell3
 			// 
@@ -1155,25 +1155,25 @@ namespace NinjaTrader.Indicator
 			this.lbColorStop.TabIndex = 31;
 			this.lbColorStop.Text = "Stop";
 			// 
-			// btnColorFBP1
+			// btnFSellColor
 			// 
-			this.btnColorFBP1.FlatStyle = FlatStyle.Flat;
-			this.btnColorFBP1.Location = new Point(136, 71);
-			this.btnColorFBP1.Name = "FSELL_COLOR";
-			this.btnColorFBP1.Size = new Size(25, 10);
-			this.btnColorFBP1.TabIndex = 21;
-			this.btnColorFBP1.UseVisualStyleBackColor = true;
-			this.btnColorFBP1.Click += new EventHandler(this.BtnColorFBP1Click);
+			this.btnFSellColor.FlatStyle = FlatStyle.Flat;
+			this.btnFSellColor.Location = new Point(136, 71);
+			this.btnFSellColor.Name = "FSELL_COLOR";
+			this.btnFSellColor.Size = new Size(25, 10);
+			this.btnFSellColor.TabIndex = 21;
+			this.btnFSellColor.UseVisualStyleBackColor = true;
+			this.btnFSellColor.Click += new EventHandler(this.BtnFSellColorClick);
 			// 
-			// btnColorLineBH
+			// btnMarketColor
 			// 
-			this.btnColorLineBH.FlatStyle = FlatStyle.Flat;
-			this.btnColorLineBH.Location = new Point(261, 32);
-			this.btnColorLineBH.Name = "MARKET_COLOR";
-			this.btnColorLineBH.Size = new Size(25, 10);
-			this.btnColorLineBH.TabIndex = 19;
-			this.btnColorLineBH.UseVisualStyleBackColor = true;
-			this.btnColorLineBH.Click += new EventHandler(this.BtnColorLineBHClick);
+			this.btnMarketColor.FlatStyle = FlatStyle.Flat;
+			this.btnMarketColor.Location = new Point(261, 32);
+			this.btnMarketColor.Name = "MARKET_COLOR";
+			this.btnMarketColor.Size = new Size(25, 10);
+			this.btnMarketColor.TabIndex = 19;
+			this.btnMarketColor.UseVisualStyleBackColor = true;
+			this.btnMarketColor.Click += new EventHandler(this.BtnMarketColorClick);
 			// 
 			// lbColorSell2
 			// 
@@ -1185,25 +1185,25 @@ namespace NinjaTrader.Indicator
 			this.lbColorSell2.TabIndex = 38;
 			this.lbColorSell2.Text = "Sell";
 			// 
-			// btnColorLine1
+			// btnBuyColor
 			// 
-			this.btnColorLine1.FlatStyle = FlatStyle.Flat;
-			this.btnColorLine1.Location = new Point(169, 32);
-			this.btnColorLine1.Name = "BUY_COLOR";
-			this.btnColorLine1.Size = new Size(25, 10);
-			this.btnColorLine1.TabIndex = 16;
-			this.btnColorLine1.UseVisualStyleBackColor = true;
-			this.btnColorLine1.Click += new EventHandler(this.BtnColorLine1Click);
+			this.btnBuyColor.FlatStyle = FlatStyle.Flat;
+			this.btnBuyColor.Location = new Point(169, 32);
+			this.btnBuyColor.Name = "BUY_COLOR";
+			this.btnBuyColor.Size = new Size(25, 10);
+			this.btnBuyColor.TabIndex = 16;
+			this.btnBuyColor.UseVisualStyleBackColor = true;
+			this.btnBuyColor.Click += new EventHandler(this.BtnBuyColorClick);
 			// 
-			// btnColorFPBH
+			// btnMixedColor
 			// 
-			this.btnColorFPBH.FlatStyle = FlatStyle.Flat;
-			this.btnColorFPBH.Location = new Point(169, 71);
-			this.btnColorFPBH.Name = "MIXED_COLOR";
-			this.btnColorFPBH.Size = new Size(25, 10);
-			this.btnColorFPBH.TabIndex = 22;
-			this.btnColorFPBH.UseVisualStyleBackColor = true;
-			this.btnColorFPBH.Click += new EventHandler(this.BtnColorFPBHClick);
+			this.btnMixedColor.FlatStyle = FlatStyle.Flat;
+			this.btnMixedColor.Location = new Point(169, 71);
+			this.btnMixedColor.Name = "MIXED_COLOR";
+			this.btnMixedColor.Size = new Size(25, 10);
+			this.btnMixedColor.TabIndex = 22;
+			this.btnMixedColor.UseVisualStyleBackColor = true;
+			this.btnMixedColor.Click += new EventHandler(this.BtnMixedColorClick);
 			// 
 			// lbColorBuy3
 			// 
@@ -1225,15 +1225,15 @@ namespace NinjaTrader.Indicator
 			this.lbColorTarget.TabIndex = 32;
 			this.lbColorTarget.Text = "TP";
 			// 
-			// btnColorSB1
+			// btnPositionColor
 			// 
-			this.btnColorSB1.FlatStyle = FlatStyle.Flat;
-			this.btnColorSB1.Location = new Point(102, 32);
-			this.btnColorSB1.Name = "POSITION_COLOR";
-			this.btnColorSB1.Size = new Size(25, 10);
-			this.btnColorSB1.TabIndex = 14;
-			this.btnColorSB1.UseVisualStyleBackColor = false;
-			this.btnColorSB1.Click += new EventHandler(this.BtnColorSB1Click);
+			this.btnPositionColor.FlatStyle = FlatStyle.Flat;
+			this.btnPositionColor.Location = new Point(102, 32);
+			this.btnPositionColor.Name = "POSITION_COLOR";
+			this.btnPositionColor.Size = new Size(25, 10);
+			this.btnPositionColor.TabIndex = 14;
+			this.btnPositionColor.UseVisualStyleBackColor = false;
+			this.btnPositionColor.Click += new EventHandler(this.BtnPositionColorClick);
 			// 
 			// lbColorBuy
 			// 
@@ -1245,29 +1245,29 @@ namespace NinjaTrader.Indicator
 			this.lbColorBuy.TabIndex = 33;
 			this.lbColorBuy.Text = "Buy";
 			// 
-			// edMinutes
+			// modifyThresholdUpDown
 			// 
-			this.edMinutes.Location = new Point(149, 98);
-			this.edMinutes.Maximum = new decimal(1080);
-			this.edMinutes.Minimum = new decimal(1);
-			this.edMinutes.Name = "modifyThresholdCombo";
-			this.edMinutes.Size = new Size(55, 20);
-			this.edMinutes.TabIndex = 54;
-			this.toolTip1.SetToolTip(this.edMinutes, "Minutes");
-			this.edMinutes.Value = new decimal(10);
+			this.modifyThresholdUpDown.Location = new Point(149, 98);
+			this.modifyThresholdUpDown.Maximum = new decimal(1080);
+			this.modifyThresholdUpDown.Minimum = new decimal(1);
+			this.modifyThresholdUpDown.Name = "modifyThresholdCombo";
+			this.modifyThresholdUpDown.Size = new Size(55, 20);
+			this.modifyThresholdUpDown.TabIndex = 54;
+			this.toolTip1.SetToolTip(this.modifyThresholdUpDown, "Minutes");
+			this.modifyThresholdUpDown.Value = new decimal(10);
 			// 
-			// cbOption
+			// mouseButtonCombo
 			// 
-			this.cbOption.FormattingEnabled = true;
-			this.cbOption.Items.AddRange(new object[] {
+			this.mouseButtonCombo.FormattingEnabled = true;
+			this.mouseButtonCombo.Items.AddRange(new object[] {
 				"On",
 				"Off"});
-			this.cbOption.Location = new Point(149, 71);
-			this.cbOption.Name = "mouseButtonCombo";
-			this.cbOption.Size = new Size(55, 21);
-			this.cbOption.TabIndex = 53;
-			this.cbOption.Text = "On";
-			this.toolTip1.SetToolTip(this.cbOption, "Option");
+			this.mouseButtonCombo.Location = new Point(149, 71);
+			this.mouseButtonCombo.Name = "mouseButtonCombo";
+			this.mouseButtonCombo.Size = new Size(55, 21);
+			this.mouseButtonCombo.TabIndex = 53;
+			this.mouseButtonCombo.Text = "On";
+			this.toolTip1.SetToolTip(this.mouseButtonCombo, "Option");
 			// 
 			// lbMinutes
 			// 
@@ -1314,21 +1314,21 @@ namespace NinjaTrader.Indicator
 			this.lbDemo.TextAlign = ContentAlignment.TopCenter;
 			this.toolTip1.SetToolTip(this.lbDemo, "Demo version");
 			// 
-			// cbOrderMode
+			// marketModesCombo
 			// 
-			this.cbOrderMode.FormattingEnabled = true;
-			this.cbOrderMode.Items.AddRange(new object[] {
+			this.marketModesCombo.FormattingEnabled = true;
+			this.marketModesCombo.Items.AddRange(new object[] {
 				"Option 1",
 				"Option 2",
 				"Option 3",
 				"Option 4"});
-			this.cbOrderMode.Location = new Point(149, 44);
-			this.cbOrderMode.Name = "MarketModes";
-			this.cbOrderMode.RightToLeft = RightToLeft.No;
-			this.cbOrderMode.Size = new Size(152, 21);
-			this.cbOrderMode.TabIndex = 55;
-			this.cbOrderMode.Text = "Option 1";
-			this.toolTip1.SetToolTip(this.cbOrderMode, "Order mode");
+			this.marketModesCombo.Location = new Point(149, 44);
+			this.marketModesCombo.Name = "MarketModes";
+			this.marketModesCombo.RightToLeft = RightToLeft.No;
+			this.marketModesCombo.Size = new Size(152, 21);
+			this.marketModesCombo.TabIndex = 55;
+			this.marketModesCombo.Text = "Option 1";
+			this.toolTip1.SetToolTip(this.marketModesCombo, "Order mode");
 			// 
 			// copyAccountsCB
 			// 
@@ -1426,8 +1426,8 @@ namespace NinjaTrader.Indicator
 			// 
 			// groupBoxOther
 			// 
-			this.groupBoxOther.Controls.Add(this.chkOption1);
-			this.groupBoxOther.Controls.Add(this.chkOption2);
+			this.groupBoxOther.Controls.Add(this.useMoneyManagementCheckBox);
+			this.groupBoxOther.Controls.Add(this.useChangeableStopCheckBox);
 			this.groupBoxOther.Location = new Point(388, 231);
 			this.groupBoxOther.Name = "groupBoxOther";
 			this.groupBoxOther.RightToLeft = RightToLeft.No;
@@ -1436,15 +1436,15 @@ namespace NinjaTrader.Indicator
 			this.groupBoxOther.TabStop = false;
 			this.groupBoxOther.Text = "Other";
 			// 
-			// chkOption2
+			// useChangeableStopCheckBox
 			// 
-			this.chkOption2.AutoSize = true;
-			this.chkOption2.Location = new Point(6, 41);
-			this.chkOption2.Name = "useChangeableStop";
-			this.chkOption2.Size = new Size(203, 17);
-			this.chkOption2.TabIndex = 0;
-			this.chkOption2.Text = "Option 2";
-			this.chkOption2.UseVisualStyleBackColor = true;
+			this.useChangeableStopCheckBox.AutoSize = true;
+			this.useChangeableStopCheckBox.Location = new Point(6, 41);
+			this.useChangeableStopCheckBox.Name = "useChangeableStop";
+			this.useChangeableStopCheckBox.Size = new Size(203, 17);
+			this.useChangeableStopCheckBox.TabIndex = 0;
+			this.useChangeableStopCheckBox.Text = "Option 2";
+			this.useChangeableStopCheckBox.UseVisualStyleBackColor = true;
 			// 
 			// groupBoxCopy
 			// 
@@ -1485,11 +1485,11 @@ namespace NinjaTrader.Indicator
 			// groupBoxAbout
 			// 
 			this.groupBoxAbout.BackColor = Color.DimGray;
-			this.groupBoxAbout.Controls.Add(this.groupBox3);
+			this.groupBoxAbout.Controls.Add(this.groupBoxLicensed);
 			this.groupBoxAbout.Controls.Add(this.lbSmall);
 			this.groupBoxAbout.Controls.Add(this.groupBoxVersion);
 			this.groupBoxAbout.Controls.Add(this.linkLabelCompany);
-			this.groupBoxAbout.Controls.Add(this.groupBox2);
+			this.groupBoxAbout.Controls.Add(this.groupBoxDemo);
 			this.groupBoxAbout.Controls.Add(this.lbProduct);
 			this.groupBoxAbout.ForeColor = Color.Silver;
 			this.groupBoxAbout.Location = new Point(388, 7);
@@ -1499,17 +1499,17 @@ namespace NinjaTrader.Indicator
 			this.groupBoxAbout.TabIndex = 58;
 			this.groupBoxAbout.TabStop = false;
 			// 
-			// groupBox3
+			// groupBoxLicensed
 			// 
-			this.groupBox3.Controls.Add(this.lbLicensed);
-			this.groupBox3.ForeColor = Color.White;
-			this.groupBox3.Location = new Point(241, 175);
-			this.groupBox3.Name = "groupBox3";
-			this.groupBox3.Size = new Size(210, 43);
-			this.groupBox3.TabIndex = 34;
-			this.groupBox3.TabStop = false;
-			this.groupBox3.Text = "License";
-			this.groupBox3.Visible = false;
+			this.groupBoxLicensed.Controls.Add(this.lbLicensed);
+			this.groupBoxLicensed.ForeColor = Color.White;
+			this.groupBoxLicensed.Location = new Point(241, 175);
+			this.groupBoxLicensed.Name = "groupBoxLicensed";
+			this.groupBoxLicensed.Size = new Size(210, 43);
+			this.groupBoxLicensed.TabIndex = 34;
+			this.groupBoxLicensed.TabStop = false;
+			this.groupBoxLicensed.Text = "License";
+			this.groupBoxLicensed.Visible = false;
 			// 
 			// lbSmall
 			// 
@@ -1526,7 +1526,7 @@ namespace NinjaTrader.Indicator
 			// 
 			this.groupBoxVersion.Controls.Add(this.lbEmpty);
 			this.groupBoxVersion.Controls.Add(this.linkDownload);
-			this.groupBoxVersion.Controls.Add(this.stripe1);
+			this.groupBoxVersion.Controls.Add(this.lbStatus);
 			this.groupBoxVersion.Controls.Add(this.lbStatusCaption);
 			this.groupBoxVersion.Controls.Add(this.lbVersion);
 			this.groupBoxVersion.Controls.Add(this.lbVersionCaption);
@@ -1557,18 +1557,18 @@ namespace NinjaTrader.Indicator
 			this.linkDownload.TabStop = true;
 			this.linkDownload.Text = "Download";
 			this.linkDownload.Visible = false;
-			this.linkDownload.LinkClicked += new LinkLabelLinkClickedEventHandler(this.LicenseSiteLinkClicked);
+			this.linkDownload.LinkClicked += new LinkLabelLinkClickedEventHandler(this.LinkDownloadLinkClicked);
 			// 
-			// stripe1
+			// lbStatus
 			// 
-			this.stripe1.AutoSize = true;
-			this.stripe1.Font = new Font("Microsoft Sans Serif", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(238)));
-			this.stripe1.ForeColor = Color.FromArgb(224, 224, 224);
-			this.stripe1.Location = new Point(57, 42);
-			this.stripe1.Name = "stripe1";
-			this.stripe1.Size = new Size(128, 15);
-			this.stripe1.TabIndex = 3;
-			this.stripe1.Text = "Version up to date";
+			this.lbStatus.AutoSize = true;
+			this.lbStatus.Font = new Font("Microsoft Sans Serif", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(238)));
+			this.lbStatus.ForeColor = Color.FromArgb(224, 224, 224);
+			this.lbStatus.Location = new Point(57, 42);
+			this.lbStatus.Name = "lbStatus";
+			this.lbStatus.Size = new Size(128, 15);
+			this.lbStatus.TabIndex = 3;
+			this.lbStatus.Text = "Version up to date";
 			// 
 			// lbStatusCaption
 			// 
@@ -1600,34 +1600,34 @@ namespace NinjaTrader.Indicator
 			this.lbVersionCaption.TabIndex = 0;
 			this.lbVersionCaption.Text = "Version:";
 			// 
-			// groupBox2
+			// groupBoxDemo
 			// 
-			this.groupBox2.Controls.Add(this.btnCopy);
-			this.groupBox2.Controls.Add(this.lbBuyLicense);
-			this.groupBox2.Controls.Add(this.lbDemo);
-			this.groupBox2.Controls.Add(this.tbLicenseKey);
-			this.groupBox2.ForeColor = Color.White;
-			this.groupBox2.Location = new Point(14, 116);
-			this.groupBox2.Name = "groupBox2";
-			this.groupBox2.Size = new Size(210, 85);
-			this.groupBox2.TabIndex = 33;
-			this.groupBox2.TabStop = false;
-			this.groupBox2.Text = "License";
+			this.groupBoxDemo.Controls.Add(this.btnActivate);
+			this.groupBoxDemo.Controls.Add(this.lbBuyLicense);
+			this.groupBoxDemo.Controls.Add(this.lbDemo);
+			this.groupBoxDemo.Controls.Add(this.tbLicenseKey);
+			this.groupBoxDemo.ForeColor = Color.White;
+			this.groupBoxDemo.Location = new Point(14, 116);
+			this.groupBoxDemo.Name = "groupBoxDemo";
+			this.groupBoxDemo.Size = new Size(210, 85);
+			this.groupBoxDemo.TabIndex = 33;
+			this.groupBoxDemo.TabStop = false;
+			this.groupBoxDemo.Text = "License";
 			// 
-			// btnCopy
+			// btnActivate
 			// 
-			this.btnCopy.BackColor = Color.Black;
-			this.btnCopy.FlatAppearance.BorderColor = Color.DarkGray;
-			this.btnCopy.FlatStyle = FlatStyle.Flat;
-			this.btnCopy.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(238)));
-			this.btnCopy.Location = new Point(168, 19);
-			this.btnCopy.Name = "btnCopy";
-			this.btnCopy.Size = new Size(32, 20);
-			this.btnCopy.TabIndex = 3;
-			this.btnCopy.Text = "OK";
-			this.btnCopy.UseVisualStyleBackColor = false;
-			this.btnCopy.Visible = false;
-			this.btnCopy.Click += new EventHandler(this.BtnActivateClick);
+			this.btnActivate.BackColor = Color.Black;
+			this.btnActivate.FlatAppearance.BorderColor = Color.DarkGray;
+			this.btnActivate.FlatStyle = FlatStyle.Flat;
+			this.btnActivate.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(238)));
+			this.btnActivate.Location = new Point(168, 19);
+			this.btnActivate.Name = "btnActivate";
+			this.btnActivate.Size = new Size(32, 20);
+			this.btnActivate.TabIndex = 3;
+			this.btnActivate.Text = "OK";
+			this.btnActivate.UseVisualStyleBackColor = false;
+			this.btnActivate.Visible = false;
+			this.btnActivate.Click += new EventHandler(this.BtnActivateClick);
 			// 
 			// lbBuyLicense
 			// 
@@ -1640,7 +1640,7 @@ namespace NinjaTrader.Indicator
 			this.lbBuyLicense.Size = new Size(78, 13);
 			this.lbBuyLicense.TabIndex = 2;
 			this.lbBuyLicense.Text = "Get a license";
-			this.lbBuyLicense.Click += new EventHandler(this.Link_DownloadClicked);
+			this.lbBuyLicense.Click += new EventHandler(this.LbBuyLicenseClick);
 			// 
 			// tbLicenseKey
 			// 
@@ -1650,7 +1650,7 @@ namespace NinjaTrader.Indicator
 			this.tbLicenseKey.Name = "tbLicenseKey";
 			this.tbLicenseKey.Size = new Size(160, 20);
 			this.tbLicenseKey.TabIndex = 0;
-			this.tbLicenseKey.TextChanged += new EventHandler(this.AccountTBTextChanged);
+			this.tbLicenseKey.TextChanged += new EventHandler(this.TbLicenseKeyTextChanged);
 			// 
 			// debugcbox
 			// 
@@ -1670,13 +1670,13 @@ namespace NinjaTrader.Indicator
 			// 
 			this.groupBoxOptions.BackColor = Color.Transparent;
 			this.groupBoxOptions.Controls.Add(this.lbOrderMode);
-			this.groupBoxOptions.Controls.Add(this.cbOrderMode);
-			this.groupBoxOptions.Controls.Add(this.edMinutes);
-			this.groupBoxOptions.Controls.Add(this.cbOption);
+			this.groupBoxOptions.Controls.Add(this.marketModesCombo);
+			this.groupBoxOptions.Controls.Add(this.modifyThresholdUpDown);
+			this.groupBoxOptions.Controls.Add(this.mouseButtonCombo);
 			this.groupBoxOptions.Controls.Add(this.lbMinutes);
 			this.groupBoxOptions.Controls.Add(this.lbOption);
 			this.groupBoxOptions.Controls.Add(this.lbMode);
-			this.groupBoxOptions.Controls.Add(this.cbMode);
+			this.groupBoxOptions.Controls.Add(this.controlKeyCombo);
 			this.groupBoxOptions.Location = new Point(16, 89);
 			this.groupBoxOptions.Name = "groupBoxOptions";
 			this.groupBoxOptions.RightToLeft = RightToLeft.No;
@@ -1715,15 +1715,15 @@ namespace NinjaTrader.Indicator
 			this.btnSaveSettings.UseVisualStyleBackColor = true;
 			this.btnSaveSettings.Click += new EventHandler(this.BtnSaveClick);
 			// 
-			// chkOption1
+			// useMoneyManagementCheckBox
 			// 
-			this.chkOption1.AutoSize = true;
-			this.chkOption1.Location = new Point(6, 18);
-			this.chkOption1.Name = "useMoneyManagement";
-			this.chkOption1.Size = new Size(165, 17);
-			this.chkOption1.TabIndex = 1;
-			this.chkOption1.Text = "Option 1";
-			this.chkOption1.UseVisualStyleBackColor = true;
+			this.useMoneyManagementCheckBox.AutoSize = true;
+			this.useMoneyManagementCheckBox.Location = new Point(6, 18);
+			this.useMoneyManagementCheckBox.Name = "useMoneyManagement";
+			this.useMoneyManagementCheckBox.Size = new Size(165, 17);
+			this.useMoneyManagementCheckBox.TabIndex = 1;
+			this.useMoneyManagementCheckBox.Text = "Option 1";
+			this.useMoneyManagementCheckBox.UseVisualStyleBackColor = true;
 			// 
 			// SettingsForm
 			// 
@@ -1748,7 +1748,7 @@ namespace NinjaTrader.Indicator
 			this.groupBoxUpdate.PerformLayout();
 			this.groupBoxColors.ResumeLayout(false);
 			this.groupBoxColors.PerformLayout();
-			((ISupportInitialize)this.edMinutes).EndInit();
+			((ISupportInitialize)this.modifyThresholdUpDown).EndInit();
 			this.tabControl1.ResumeLayout(false);
 			this.tabPageInstruments.ResumeLayout(false);
 			this.tabPageSettings.ResumeLayout(false);
@@ -1759,12 +1759,12 @@ namespace NinjaTrader.Indicator
 			this.groupBoxCopy.PerformLayout();
 			this.groupBoxAbout.ResumeLayout(false);
 			this.groupBoxAbout.PerformLayout();
-			this.groupBox3.ResumeLayout(false);
-			this.groupBox3.PerformLayout();
+			this.groupBoxLicensed.ResumeLayout(false);
+			this.groupBoxLicensed.PerformLayout();
 			this.groupBoxVersion.ResumeLayout(false);
 			this.groupBoxVersion.PerformLayout();
-			this.groupBox2.ResumeLayout(false);
-			this.groupBox2.PerformLayout();
+			this.groupBoxDemo.ResumeLayout(false);
+			this.groupBoxDemo.PerformLayout();
 			this.groupBoxOptions.ResumeLayout(false);
 			this.groupBoxOptions.PerformLayout();
 			this.ResumeLayout(false);
