@@ -92,7 +92,7 @@ namespace NinjaTrader.Indicator
                 sizePanel = new SizePanel();
                 modePanel = new ModePanel(inst, sizePanel);
                 textPanel = new TextPanel();
-                int sizePanelLeft = modePanel.Create(this.ChartControl.ChartPanel);
+                modePanel.Create(this.ChartControl.ChartPanel);
                 int textPanelLeft = sizePanel.Create(this.ChartControl.ChartPanel, inst);
                 textPanel.Create(this.ChartControl.ChartPanel, textPanelLeft);
 
@@ -107,7 +107,7 @@ namespace NinjaTrader.Indicator
                 {
                     if (this.CalculateOnBarClose)
                     {
-                        DialogResult dialogResult = MessageBox.Show("Calculate on bar close is switched on, orders would be late! Please switch it off, restart the indicator and press \"Apply\"!", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show("Calculate on bar close is switched on, orders would be late! Please switch it off, restart the indicator and press \"Apply\"!", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                 }
                 textPanelTimer = new System.Timers.Timer(NTBCore.timer);
@@ -125,7 +125,7 @@ namespace NinjaTrader.Indicator
             }
             catch (Exception e)
             {
-                DialogResult dialogResult = MessageBox.Show(e.Message);
+                MessageBox.Show(e.Message);
                 return;
             }
         }
@@ -154,7 +154,7 @@ namespace NinjaTrader.Indicator
             }
             catch (Exception e)
             {
-                DialogResult dialogResult = MessageBox.Show(e.Message);
+                MessageBox.Show(e.Message);
                 return;
             }
         }
@@ -295,7 +295,7 @@ namespace NinjaTrader.Indicator
             sizePanel = new SizePanel();
             textPanel = new TextPanel();
             modePanel = new ModePanel(inst, sizePanel);
-            int sizePanelLeft = modePanel.Create(this.ChartControl.ChartPanel);
+            modePanel.Create(this.ChartControl.ChartPanel);
             int textPanelLeft = sizePanel.Create(this.ChartControl.ChartPanel, inst);
             textPanel.Create(this.ChartControl.ChartPanel, textPanelLeft);
         }
@@ -435,7 +435,7 @@ namespace NinjaTrader.Indicator
             if (showMarks)
             {
                 Double price = NTBCore.GetInstrumentPrice(fb.Instrument);
-                ILine guide1 = DrawLine(Convert.ToString(fb.Counter), true, Math.Min(Bars.Count, 5), price, 0, price, fb.Color, DashStyle.Solid, 2);
+                DrawLine(Convert.ToString(fb.Counter), true, Math.Min(Bars.Count, 5), price, 0, price, fb.Color, DashStyle.Solid, 2);
             }
             textPanelTimer.Start();
         }
@@ -475,8 +475,6 @@ namespace NinjaTrader.Indicator
                     return pressedMode;
                 }
             }
-
-            #region Mature
 
             private void CancelAll(Object sender, EventArgs e)
             {
@@ -657,8 +655,6 @@ namespace NinjaTrader.Indicator
                     NTBCore.ModePanelList.Remove(this);
                 base.Dispose(disposing);
             }
-
-            #endregion
 
             public void Switch(bool isautocopy, string text)
             {
@@ -1195,10 +1191,10 @@ namespace NinjaTrader.Indicator
                     enablecopy.Enabled = true;
                     autocopybox.Enabled = true;
 
-                    int i = autocopybox.Items.Add("[No account active]");
+                    autocopybox.Items.Add("[No account active]");
                     foreach (Account a in Globals.Accounts)
                     {
-                        i = autocopybox.Items.Add(a.Name);
+                        autocopybox.Items.Add(a.Name);
                     }
                     autocopybox.SelectedIndex = currentId + 1;
                 }
@@ -1394,7 +1390,7 @@ namespace NinjaTrader.Indicator
             public static bool IsInstrumentMaster(string instrument, IntPtr handle)
             {
                 IntPtr foundHandle;
-                bool found = instrumentMaster.TryGetValue(instrument, out foundHandle);
+                instrumentMaster.TryGetValue(instrument, out foundHandle);
                 if ((foundHandle == handle))
                 {
                     return true;
@@ -1423,11 +1419,11 @@ namespace NinjaTrader.Indicator
 
             public static void UnRegister(string instrument, IntPtr handle)
             {
-                bool removed = chartHandleRegistry.Remove(handle);
+                chartHandleRegistry.Remove(handle);
                 if (instrumentMaster.ContainsValue(handle))
                 {
-                    bool mremoved = instrumentMaster.Remove(instrument);
-                    bool premoved = instrumentPrice.Remove(instrument);
+                    instrumentMaster.Remove(instrument);
+                    instrumentPrice.Remove(instrument);
                 }
             }
 
@@ -1489,7 +1485,7 @@ namespace NinjaTrader.Indicator
                             if (orderNew.Mode == "")
                             {
                                 newOrderNeeded = false;
-                                bool r = NTBCore.GetOrderList.Remove(pair);
+                                NTBCore.GetOrderList.Remove(pair);
                                 NTBCore.RefreshCharts(instrument);
                                 break;
                             }
@@ -1515,7 +1511,7 @@ namespace NinjaTrader.Indicator
 
                             if (pair.Value.Size == 0)
                             {
-                                bool r = NTBCore.GetOrderList.Remove(pair);
+                                NTBCore.GetOrderList.Remove(pair);
                             }
 
                             newOrderNeeded = false;
@@ -1604,7 +1600,7 @@ namespace NinjaTrader.Indicator
 
                                 if (willBeDeleted)
                                 {
-                                    bool r = NTBCore.GetOrderList.Remove(NTBCore.pickedOrder);
+                                    NTBCore.GetOrderList.Remove(NTBCore.pickedOrder);
                                 }
 
                                 NTBCore.RefreshCharts(instrument);
@@ -1648,11 +1644,10 @@ namespace NinjaTrader.Indicator
             /// </summary>
             public static void Executor(string instrument, double newPrice, double lastPrice)
             {
-                List<KeyValuePair<string, OrderObj>> listToExecute = new List<KeyValuePair<string, OrderObj>>();
-                listToExecute = NTBCore.GetOrderList.FindAll(a => a.Key == instrument
+                List<KeyValuePair<string, OrderObj>> listToExecute = NTBCore.GetOrderList.FindAll(a => a.Key == instrument
                                                     && ((a.Value.Level >= newPrice) && (a.Value.Level <= lastPrice)
                                                     || ((a.Value.Level <= newPrice) && (a.Value.Level >= lastPrice))));
-                int y = NTBCore.GetOrderList.RemoveAll(a => (a.Key == instrument) && ((a.Value.Level >= newPrice && a.Value.Level <= lastPrice)
+                NTBCore.GetOrderList.RemoveAll(a => (a.Key == instrument) && ((a.Value.Level >= newPrice && a.Value.Level <= lastPrice)
                                                     || (a.Value.Level <= newPrice && a.Value.Level >= lastPrice)));
 
                 foreach (KeyValuePair<string, OrderObj> o in listToExecute)
@@ -1753,7 +1748,7 @@ namespace NinjaTrader.Indicator
                     }
                     catch
                     {
-                        DialogResult dialogResult = MessageBox.Show("Failed to connect named pipe of channel " + title + "! Command not sent: " + message + Environment.NewLine + "Server is not started, or server is busy.", "Fail", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        MessageBox.Show("Failed to connect named pipe of channel " + title + "! Command not sent: " + message + Environment.NewLine + "Server is not started, or server is busy.", "Fail", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         if (debug)
                             Trace.WriteLine("CLIENT: Failed to connect to the server via the named pipe");
                         return;
@@ -1775,7 +1770,7 @@ namespace NinjaTrader.Indicator
                     }
                     catch (System.Exception ex)
                     {
-                        DialogResult dialogResult = MessageBox.Show("Failed to transfer message: " + ex.Message, "Fail");
+                        MessageBox.Show("Failed to transfer message: " + ex.Message, "Fail");
                     }
                 }
             }
@@ -1882,7 +1877,7 @@ namespace NinjaTrader.Indicator
             public static List<double> GetInstrumentSizes(string i)
             {
                 List<double> returnList = new List<double>();
-                InstrumentObj insto = new InstrumentObj();
+                InstrumentObj insto;
                 if (instrumentList.TryGetValue(i, out insto))
                 {
                     returnList = insto.SizeList;
@@ -1894,7 +1889,7 @@ namespace NinjaTrader.Indicator
 
             public static InstrumentObj GetInstrumentData(string i)
             {
-                InstrumentObj returnInstrumentObject = new InstrumentObj();
+                InstrumentObj returnInstrumentObject;
                 if (instrumentList.TryGetValue(i, out returnInstrumentObject))
                 {
                     return returnInstrumentObject;
@@ -1945,13 +1940,13 @@ namespace NinjaTrader.Indicator
                         foreach (KeyValuePair<string, InstrumentObj> pair in instrumentList)
                         {
                             ListViewItem lvi = lv.Items.Add(pair.Key);
-                            ListViewItem.ListViewSubItem lvsi1 = lvi.SubItems.Add(pair.Value.Symbol);
-                            ListViewItem.ListViewSubItem lvsi2 = lvi.SubItems.Add(pair.Value.Channel);
-                            ListViewItem.ListViewSubItem lvsi3 = lvi.SubItems.Add(pair.Value.Stop);
-                            ListViewItem.ListViewSubItem lvsi4 = lvi.SubItems.Add(pair.Value.Slippage);
+                            lvi.SubItems.Add(pair.Value.Symbol);
+                            lvi.SubItems.Add(pair.Value.Channel);
+                            lvi.SubItems.Add(pair.Value.Stop);
+                            lvi.SubItems.Add(pair.Value.Slippage);
                             foreach (double value in pair.Value.SizeList)
                             {
-                                ListViewItem.ListViewSubItem lvsi = lvi.SubItems.Add(value.ToString());
+                                lvi.SubItems.Add(value.ToString());
                             }
                         }
                     }
@@ -1968,13 +1963,12 @@ namespace NinjaTrader.Indicator
                         cont = settingsForm.Controls.Find("controlKeyCombo", true);
                         if (cont.Length > 0)
                         {
-                            KeysConverter kc = new KeysConverter();
                             (cont[0] as System.Windows.Forms.ComboBox).Text = (NTBCore.ControlKey).ToString();
                         }
                         cont = settingsForm.Controls.Find("modifyThresholdCombo", true);
                         if (cont.Length > 0)
                         {
-                            (cont[0] as System.Windows.Forms.NumericUpDown).Value = (decimal)NTBCore.ModifyTreshold;
+                            (cont[0] as System.Windows.Forms.NumericUpDown).Value = NTBCore.ModifyTreshold;
                         }
                         cont = settingsForm.Controls.Find("mouseButtonCombo", true);
                         if (cont.Length > 0)
@@ -2007,7 +2001,7 @@ namespace NinjaTrader.Indicator
                 }
                 catch (Exception e)
                 {
-                    DialogResult dialogResult = MessageBox.Show(e.Message);
+                    MessageBox.Show(e.Message);
                 }
             }
 
@@ -2119,7 +2113,7 @@ namespace NinjaTrader.Indicator
                     }
                     catch (Exception e)
                     {
-                        DialogResult dialogResult = MessageBox.Show(e.Message);
+                        MessageBox.Show(e.Message);
                     }
                     fs.Close();
                 }
@@ -2180,7 +2174,6 @@ namespace NinjaTrader.Indicator
             public static double StringToDouble(string value)
             {
                 double culport;
-                double @void = 0;
                 if (double.TryParse(value, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out culport))
                 {
                     return culport;
@@ -2193,7 +2186,7 @@ namespace NinjaTrader.Indicator
                     }
                     else
                     {
-                        return @void;
+                        return 0;
                     }
                 }
             }
@@ -2211,7 +2204,7 @@ namespace NinjaTrader.Indicator
 
             public static Color MakeColorDifference(Color c, int difference)
             {
-                Color result = new Color();
+                Color result;
 
                 if ((c.R < 128) || (c.G < 128) || (c.B < 128))
                     result = Color.FromArgb(Math.Min(c.R + difference, 255),
@@ -2386,8 +2379,7 @@ namespace NinjaTrader.Indicator
 
             public void AddCToMode(string newMode)
             {
-                string temp = typeO;
-                typeO = newMode + temp;
+                typeO = newMode + typeO;
             }
         }
 
@@ -2504,14 +2496,12 @@ namespace NinjaTrader.Indicator
 
             public List<KeyValuePair<string, OrderObj>> FindAllInstument(string i)
             {
-                List<KeyValuePair<string, OrderObj>> ret = new List<KeyValuePair<string, OrderObj>>();
-                ret = FindAll(a => a.Key == i);
-                return ret;
+                return FindAll(a => a.Key == i);
             }
 
             public void RemoveAllInstrument(string i)
             {
-                int b = base.RemoveAll(a => a.Key == i);
+                base.RemoveAll(a => a.Key == i);
             }
 
             public void RemoveAll()
@@ -2542,7 +2532,7 @@ namespace NinjaTrader.Indicator
                     int j = cline.IndexOf(';');
                     symbol = cline.Substring(0, j);
                     i = j + 1;
-                    megax = (int.Parse(cline.Substring(i, 1)));
+                    megax = int.Parse(cline.Substring(i, 1));
                     i += 2;
                     j = cline.IndexOf(';', i);
                     size = NTBCore.StringToDouble(cline.Substring(i, j - i));
@@ -2617,7 +2607,7 @@ namespace NinjaTrader.Indicator
                         break;
                 }
                 instrument = NTBCore.InstrumentFromSymbol(symbol);
-                hostPrice = (NTBCore.GetInstrumentPrice(instrument) + stopLevel - takeLevel);
+                hostPrice = NTBCore.GetInstrumentPrice(instrument) + stopLevel - takeLevel;
             }
         }
 
@@ -2761,7 +2751,7 @@ namespace NinjaTrader.Indicator
                     reader = new XmlTextReader(fileHere);
                     reader.XmlResolver = null;
 
-                    XmlNodeType nType = reader.MoveToContent();
+                    reader.MoveToContent();
                     string currentNode = "";
                     while (reader.Read())
                     {
