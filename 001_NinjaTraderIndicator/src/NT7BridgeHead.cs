@@ -32,7 +32,7 @@ namespace NinjaTrader.Indicator
         private SizePanel sizePanel;
         private TextPanel textPanel;
         private double lastPrice;
-        private double lastLevel;
+        private double newPrice;
         private bool wasClicked;
         internal double maxPrice;
         internal double minPrice;
@@ -179,15 +179,15 @@ namespace NinjaTrader.Indicator
         {
             if (!Historical)
             {
-                lastLevel = Close[0];
+                newPrice = Close[0];
                 NTBCore.MasterListMaintain(inst, handle);
                 if (NTBCore.IsInstrumentMaster(inst, handle))
                 {
                     textPanel.IsMaster = true;
-                    NTBCore.SetInstrumentPrice(inst, lastLevel);
+                    NTBCore.SetInstrumentPrice(inst, newPrice);
                     // with no bar before it, the first tick has no level to cross from
                     if (lastPrice != 0)
-                        NTBCore.Executor(inst, lastLevel, lastPrice);
+                        NTBCore.Executor(inst, newPrice, lastPrice);
                 }
             }
             lastPrice = Close[0];
@@ -447,10 +447,10 @@ namespace NinjaTrader.Indicator
             private Button cancelAllButton;
 
             private string thisinstrument;
-            private SizePanel thissp;
+            private SizePanel sizePanel;
             internal Label statusLabel;
-            private Point WindowLocation;
-            private bool removeFromControlsCollection;
+            private Point dragStart;
+            private bool dragging;
 
             string pressedMode = "";
             string pressedMode2 = "";
@@ -465,7 +465,7 @@ namespace NinjaTrader.Indicator
             public ModePanel(string i, SizePanel s)
             {
                 thisinstrument = i;
-                thissp = s;
+                sizePanel = s;
             }
 
             public string Pressed
@@ -562,27 +562,27 @@ namespace NinjaTrader.Indicator
                 }
                 if (execute)
                 {
-                    NTBCore.Executor(thisinstrument, sw.Name, thissp.Pressed);
+                    NTBCore.Executor(thisinstrument, sw.Name, sizePanel.Pressed);
                 }
             }
 
             private void OnMouseDown(object sender, MouseEventArgs e)
             {
-                removeFromControlsCollection = true;
-                WindowLocation = new Point(e.X, e.Y);
+                dragging = true;
+                dragStart = new Point(e.X, e.Y);
             }
 
             private void OnMouseUp(object sender, MouseEventArgs e)
             {
-                removeFromControlsCollection = false;
+                dragging = false;
             }
 
             private void OnMouseMove(object sender, MouseEventArgs e)
             {
-                if (removeFromControlsCollection)
+                if (dragging)
                 {
-                    Location = new Point(this.Location.X + (e.X - this.WindowLocation.X),
-                                                    this.Location.Y + (e.Y - this.WindowLocation.Y));
+                    Location = new Point(this.Location.X + (e.X - this.dragStart.X),
+                                                    this.Location.Y + (e.Y - this.dragStart.Y));
                 }
             }
 
@@ -683,8 +683,8 @@ namespace NinjaTrader.Indicator
             double pressedSize;
             List<double> showedSizes;
             int setStopLoss;
-            private Point WindowLocation;
-            private bool removeFromControlsCollection;
+            private Point dragStart;
+            private bool dragging;
             private string panelInstrument = "";
 
             public SizePanel()
@@ -712,7 +712,7 @@ namespace NinjaTrader.Indicator
                 get { return setStopLoss; }
             }
 
-            private void SendSizes(Object sender, EventArgs e)
+            private void SizeCheckedChanged(Object sender, EventArgs e)
             {
                 RadioButton currentButton = sender as RadioButton;
 
@@ -728,25 +728,25 @@ namespace NinjaTrader.Indicator
 
             private void OnMouseDown(object sender, MouseEventArgs e)
             {
-                removeFromControlsCollection = true;
-                WindowLocation = new Point(e.X, e.Y);
+                dragging = true;
+                dragStart = new Point(e.X, e.Y);
             }
 
             private void OnMouseUp(object sender, MouseEventArgs e)
             {
-                removeFromControlsCollection = false;
+                dragging = false;
             }
 
             private void OnMouseMove(object sender, MouseEventArgs e)
             {
-                if (removeFromControlsCollection)
+                if (dragging)
                 {
-                    Location = new Point(this.Location.X + (e.X - this.WindowLocation.X),
-                                                    this.Location.Y + (e.Y - this.WindowLocation.Y));
+                    Location = new Point(this.Location.X + (e.X - this.dragStart.X),
+                                                    this.Location.Y + (e.Y - this.dragStart.Y));
                 }
             }
 
-            private void NOStopChanged(object sender, EventArgs e)
+            private void StopChanged(object sender, EventArgs e)
             {
                 setStopLoss = (int)(sender as NumericUpDown).Value;
                 InstrumentObj o = NTBCore.GetInstrumentData(panelInstrument);
@@ -784,7 +784,7 @@ namespace NinjaTrader.Indicator
                         crb.BackColor = NTBCore.ColorList["NEUTRAL_COLOR"];
                     }
 
-                    crb.CheckedChanged += new System.EventHandler(this.SendSizes);
+                    crb.CheckedChanged += new System.EventHandler(this.SizeCheckedChanged);
 
                     double l = showedSizes[i];
                     crb.Click += (object a, EventArgs e) =>
@@ -809,7 +809,7 @@ namespace NinjaTrader.Indicator
                         numericUpdown2.Value = (decimal)NTBCore.StringToDouble(o.Stop);
                         Width += numericUpdown2.Width;
                         Left -= numericUpdown2.Width;
-                        numericUpdown2.ValueChanged += new EventHandler(this.NOStopChanged);
+                        numericUpdown2.ValueChanged += new EventHandler(this.StopChanged);
                         Controls.Add(numericUpdown2);
                     }
                 }
@@ -824,14 +824,14 @@ namespace NinjaTrader.Indicator
         {
             public TextPanel()
             {
-                levelLabel = new Label();
+                masterLabel = new Label();
                 levelText = new Label();
             }
 
-            private Label levelLabel;
+            private Label masterLabel;
             private Label levelText;
-            private Point WindowLocation;
-            private bool removeFromControlsCollection;
+            private Point dragStart;
+            private bool dragging;
             private Color originalColor;
 
             public Color OrigColor
@@ -848,11 +848,11 @@ namespace NinjaTrader.Indicator
                     {
                         if (NTBCore.Debug)
                         {
-                            levelLabel.Text = "M";
+                            masterLabel.Text = "M";
                             return;
                         }
                     }
-                    levelLabel.Text = "";
+                    masterLabel.Text = "";
                 }
             }
 
@@ -882,21 +882,21 @@ namespace NinjaTrader.Indicator
 
             private void OnMouseDown(object sender, MouseEventArgs e)
             {
-                removeFromControlsCollection = true;
-                WindowLocation = new Point(e.X, e.Y);
+                dragging = true;
+                dragStart = new Point(e.X, e.Y);
             }
 
             private void OnMouseUp(object sender, MouseEventArgs e)
             {
-                removeFromControlsCollection = false;
+                dragging = false;
             }
 
             private void OnMouseMove(object sender, MouseEventArgs e)
             {
-                if (removeFromControlsCollection)
+                if (dragging)
                 {
-                    Location = new Point(this.Location.X + (e.X - this.WindowLocation.X),
-                                                    this.Location.Y + (e.Y - this.WindowLocation.Y));
+                    Location = new Point(this.Location.X + (e.X - this.dragStart.X),
+                                                    this.Location.Y + (e.Y - this.dragStart.Y));
                 }
             }
 
@@ -913,10 +913,10 @@ namespace NinjaTrader.Indicator
                 Top = 15;
                 Left = passedLeft - Width - 10;
 
-                levelLabel.ForeColor = NTBCore.MakeColorDifference(BackColor, 60);
-                levelLabel.Width = 12;
-                levelLabel.Font = new Font("Tahoma", 9);
-                Controls.Add(levelLabel);
+                masterLabel.ForeColor = NTBCore.MakeColorDifference(BackColor, 60);
+                masterLabel.Width = 12;
+                masterLabel.Font = new Font("Tahoma", 9);
+                Controls.Add(masterLabel);
                 levelText.Width = 130;
                 levelText.Font = new Font("Tahoma", 9);
                 levelText.ForeColor = OrigColor;
@@ -1379,11 +1379,11 @@ namespace NinjaTrader.Indicator
             #region Misc Methods
             public static void InitColorList()
             {
-                string[] orderText = new string[] { "POSITION_COLOR", "NEUTRAL_COLOR", "BUY_COLOR", "SELL_COLOR", "WHITE_COLOR", "MARKET_COLOR", "FBUY_COLOR", "FSELL_COLOR", "MIXED_COLOR", "PROFIT_COLOR", "LOSS_COLOR" };
-                Color[] inicalarya = new Color[] { Color.DimGray, Color.Gainsboro, Color.Lime, Color.Red, Color.Yellow, Color.Orange, Color.Green, Color.Firebrick, Color.Goldenrod, Color.ForestGreen, Color.Maroon };
-                for (int i = 0; i < orderText.Length; i++)
+                string[] colorNames = new string[] { "POSITION_COLOR", "NEUTRAL_COLOR", "BUY_COLOR", "SELL_COLOR", "WHITE_COLOR", "MARKET_COLOR", "FBUY_COLOR", "FSELL_COLOR", "MIXED_COLOR", "PROFIT_COLOR", "LOSS_COLOR" };
+                Color[] defaultColors = new Color[] { Color.DimGray, Color.Gainsboro, Color.Lime, Color.Red, Color.Yellow, Color.Orange, Color.Green, Color.Firebrick, Color.Goldenrod, Color.ForestGreen, Color.Maroon };
+                for (int i = 0; i < colorNames.Length; i++)
                 {
-                    colorList.Add(orderText[i], inicalarya[i]);
+                    colorList.Add(colorNames[i], defaultColors[i]);
                 }
             }
 
@@ -2173,16 +2173,16 @@ namespace NinjaTrader.Indicator
 
             public static double StringToDouble(string value)
             {
-                double culport;
-                if (double.TryParse(value, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out culport))
+                double parsed;
+                if (double.TryParse(value, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out parsed))
                 {
-                    return culport;
+                    return parsed;
                 }
                 else
                 {
-                    if (double.TryParse(value, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out culport))
+                    if (double.TryParse(value, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out parsed))
                     {
-                        return culport;
+                        return parsed;
                     }
                     else
                     {
@@ -2513,11 +2513,11 @@ namespace NinjaTrader.Indicator
         public class Feedback
         {
             string symbol, instrument;
-            int megax;
+            int state;
             string mode;
             double size, pl, stopLevel, takeLevel;
             DateTime openTime;
-            double hostPrice;
+            double adjustedLevel;
             Color color;
 
             public Feedback()
@@ -2532,7 +2532,7 @@ namespace NinjaTrader.Indicator
                     int j = cline.IndexOf(';');
                     symbol = cline.Substring(0, j);
                     i = j + 1;
-                    megax = int.Parse(cline.Substring(i, 1));
+                    state = int.Parse(cline.Substring(i, 1));
                     i += 2;
                     j = cline.IndexOf(';', i);
                     size = NTBCore.StringToDouble(cline.Substring(i, j - i));
@@ -2547,7 +2547,7 @@ namespace NinjaTrader.Indicator
                     takeLevel = NTBCore.StringToDouble(cline.Substring(i, j - i));
                     i = j + 1;
                     openTime = DateTime.Parse(cline.Substring(i, cline.Length - i));
-                    dosomething();
+                    InterpretState();
                 }
                 catch (Exception e)
                 {
@@ -2577,7 +2577,7 @@ namespace NinjaTrader.Indicator
 
             public double AdjustedLevel
             {
-                get { return hostPrice; }
+                get { return adjustedLevel; }
             }
 
             public DateTime OpenTime
@@ -2590,9 +2590,9 @@ namespace NinjaTrader.Indicator
                 get { return color; }
             }
 
-            private void dosomething()
+            private void InterpretState()
             {
-                switch (megax)
+                switch (state)
                 {
                     case 1:
                         mode = "Forced";
@@ -2607,7 +2607,7 @@ namespace NinjaTrader.Indicator
                         break;
                 }
                 instrument = NTBCore.InstrumentFromSymbol(symbol);
-                hostPrice = NTBCore.GetInstrumentPrice(instrument) + stopLevel - takeLevel;
+                adjustedLevel = NTBCore.GetInstrumentPrice(instrument) + stopLevel - takeLevel;
             }
         }
 
@@ -2743,7 +2743,7 @@ namespace NinjaTrader.Indicator
             public static void CheckUpdate()
             {
                 XmlTextReader reader = null;
-                System.Version lateatversion = new System.Version();
+                System.Version latestVersion = new System.Version();
                 int updatable = 0;
                 try
                 {
@@ -2774,7 +2774,7 @@ namespace NinjaTrader.Indicator
                                 switch (currentNode)
                                 {
                                     case "EDGE":
-                                        lateatversion = new System.Version(reader.Value);
+                                        latestVersion = new System.Version(reader.Value);
                                         break;
                                     case "UPDATABLE":
                                         updatable = int.Parse(reader.Value);
@@ -2785,7 +2785,7 @@ namespace NinjaTrader.Indicator
                             }
                         }
                     }
-                    if (version.CompareTo(lateatversion) < 0)
+                    if (version.CompareTo(latestVersion) < 0)
                     {
                         isupdate = true;
                         if (updatable > 0)
