@@ -75,13 +75,13 @@ namespace NinjaMT4serverDLL
                 using (var sr = new StreamReader(server))
                 {
                     // the line that was read
-                    string bytesRead;
+                    string line;
 
                     // reads line by line
-                    while ((bytesRead = sr.ReadLine()) != null)
+                    while ((line = sr.ReadLine()) != null)
                     {
                         // Lines are joined without separators, so "a\nb" is returned as "ab".
-                        result += bytesRead;
+                        result += line;
                     }
                 }
 
